@@ -24,17 +24,6 @@ using DevExpress.XtraSplashScreen;
 
 namespace WZStats
 {
-    /// <summary>
-    /// Wait-panel hooks; MainForm implements them and ignores the message argument.
-    /// </summary>
-    public interface VirtualForm
-    {
-
-        void ShowLoadingPanel(string message = "");
-        void HideLoadingPanel(string message = "");
-    }
-
-    
     public partial class MainForm : DevExpress.XtraEditors.XtraForm, VirtualForm
     {
         public string OpenedFile="";

@@ -1,0 +1,40 @@
+// Stand-in for the DevExpress WinForms controls (which can't be had here): shows a splash form
+// while its parent form starts, and one wait form at a time on request.
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraSplashScreen
+{
+    public class SplashScreenManager : Component
+    {
+        static Form waitForm;
+
+        /// <summary>Shows the splash form now and closes it once the parent form is shown or disposed.</summary>
+        public SplashScreenManager(Form parentForm, Type splashFormType, bool useFadeIn, bool useFadeOut)
+        {
+            Form splash = (Form)Activator.CreateInstance(splashFormType);
+            splash.StartPosition = FormStartPosition.CenterScreen;
+            splash.Show();
+            splash.Refresh();
+            parentForm.Shown += (s, e) => splash.Close();
+            parentForm.Disposed += (s, e) => splash.Close();
+        }
+
+        public static void ShowForm(Type formType)
+        {
+            if (waitForm != null) return;
+            waitForm = (Form)Activator.CreateInstance(formType);
+            waitForm.StartPosition = FormStartPosition.CenterScreen;
+            waitForm.Show();
+            waitForm.Refresh();
+        }
+
+        public static void CloseForm()
+        {
+            if (waitForm == null) return;
+            waitForm.Close();
+            waitForm = null;
+        }
+    }
+}
