@@ -11,6 +11,7 @@ namespace makelist
         public ListSelect()
         {
             InitializeComponent();
+            gridControl1.DataSourceChanged += (sender, e) => dataNavigator1.DataSource = gridControl1.DataSource;
             gridView1.FocusedRowChanged += (sender, e) => dataNavigator1.Position = gridView1.GetDataSourceRowIndex(e.FocusedRowHandle);
         }
     }

@@ -56,6 +56,8 @@ namespace DevExpress.XtraGrid
                     foreach (string s in strings) table.Rows.Add(s);
                     value = table;
                 }
+                // The new-item row is the grid's own: rows are only added by the view's handlers.
+                if (value is DataView) ((DataView)value).AllowNew = false;
                 base.DataSource = value;
                 if (mainView != null && mainView.Columns.Count == 0) mainView.PopulateColumns();
             }
@@ -83,8 +85,11 @@ namespace DevExpress.XtraGrid.Columns
         RepositoryItem columnEdit;
         UnboundColumnType unboundType;
 
-        internal GridColumn(string fieldName, DataGridViewColumn column)
+        readonly GridView view;
+
+        internal GridColumn(GridView view, string fieldName, DataGridViewColumn column)
         {
+            this.view = view;
             FieldName = fieldName;
             Column = column;
             Column.Name = fieldName;
@@ -106,7 +111,7 @@ namespace DevExpress.XtraGrid.Columns
         public bool Visible
         {
             get { return Column.Visible; }
-            set { Column.Visible = value; }
+            set { Column.Visible = value; view.SyncNewItemRow(); }
         }
 
         public int VisibleIndex
@@ -114,16 +119,24 @@ namespace DevExpress.XtraGrid.Columns
             get { return Column.Visible ? Column.DisplayIndex : -1; }
             set
             {
+                // Columns are shown in collection order: the column is moved in the collection and
+                // every DisplayIndex set to match, which Mono's DataGridView follows too.
                 Column.Visible = value >= 0;
-                if (value >= 0 && Column.DataGridView != null)
-                    Column.DisplayIndex = Math.Min(value, Column.DataGridView.Columns.Count - 1);
+                DataGridView grid = Column.DataGridView;
+                if (value >= 0)
+                {
+                    grid.Columns.Remove(Column);
+                    grid.Columns.Insert(Math.Min(value, grid.Columns.Count), Column);
+                    foreach (DataGridViewColumn column in grid.Columns) column.DisplayIndex = column.Index;
+                }
+                view.SyncNewItemRow();
             }
         }
 
         public int Width
         {
             get { return Column.Width; }
-            set { Column.Width = Math.Max(value, Column.MinimumWidth); }
+            set { Column.Width = Math.Max(value, Column.MinimumWidth); view.SyncNewItemRow(); }
         }
 
         public void Resize(int width) { Width = width; }
@@ -138,6 +151,7 @@ namespace DevExpress.XtraGrid.Columns
                 Column.ReadOnly = value.ReadOnly || (buttons != null && buttons.TextEditStyle == TextEditStyles.HideTextEditor);
                 if (value is RepositoryItemMemoEdit)
                     Column.DefaultCellStyle.WrapMode = ((RepositoryItemMemoEdit)value).WordWrap ? DataGridViewTriState.True : DataGridViewTriState.False;
+                view.SyncNewItemRow();
             }
         }
 
@@ -172,7 +186,7 @@ namespace DevExpress.XtraGrid.Columns
         /// <summary>Adds a column for the field, bound when the data source has it.</summary>
         public GridColumn AddField(string fieldName)
         {
-            GridColumn column = new GridColumn(fieldName, new DataGridViewTextBoxColumn());
+            GridColumn column = new GridColumn(view, fieldName, new DataGridViewTextBoxColumn());
             list.Add(column);
             view.GridControl.Columns.Add(column.Column);
             return column;
@@ -283,11 +297,14 @@ namespace DevExpress.XtraGrid.Views.Grid
         public int RowHandle { get; }
     }
 
-    /// <summary>Row handles are the indexes of the shown rows (no sorting); the new-item row has
-    /// GridControl.NewItemRowHandle.</summary>
+    /// <summary>Row handles are the indexes of the shown rows (no sorting). The new-item row, with
+    /// GridControl.NewItemRowHandle, is a strip under the grid: a link added through it is added
+    /// by the view's handlers, so the grid itself never adds rows.</summary>
     public class GridView : BaseView
     {
         int focusedRowHandle = GridControl.InvalidRowHandle;
+        DataGridView newItemRow;
+        bool newItemFocused;
 
         public GridView()
         {
@@ -307,23 +324,30 @@ namespace DevExpress.XtraGrid.Views.Grid
         internal void Attach(GridControl grid)
         {
             GridControl = grid;
-            grid.CellMouseClick += (s, e) => OnCellMouseClick(e, 1);
+            grid.CellMouseClick += (s, e) =>
+            {
+                newItemFocused = false;
+                OnCellMouseClick(e, 1);
+            };
             grid.CellMouseDoubleClick += (s, e) => OnCellMouseClick(e, 2);
             grid.CurrentCellChanged += (s, e) =>
             {
+                newItemFocused = false;
                 int previous = focusedRowHandle;
                 focusedRowHandle = FocusedRowHandle;
                 if (previous != focusedRowHandle)
                     FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(previous, focusedRowHandle));
             };
             grid.DataBindingComplete += (s, e) => RefreshData();
-            grid.CellPainting += (s, e) =>
-            {
-                RepositoryItemButtonEdit edit = ColumnAt(e.ColumnIndex)?.ColumnEdit as RepositoryItemButtonEdit;
-                if (edit != null && e.RowIndex >= 0)
-                    EditorButtonPainter.Paint(e, edit.Buttons);
-            };
+            grid.CellPainting += PaintButtons;
             grid.DataError += (s, e) => e.ThrowException = false;
+        }
+
+        void PaintButtons(object sender, DataGridViewCellPaintingEventArgs e)
+        {
+            RepositoryItemButtonEdit edit = ColumnAt(e.ColumnIndex)?.ColumnEdit as RepositoryItemButtonEdit;
+            if (edit != null && e.RowIndex >= 0)
+                EditorButtonPainter.Paint(e, edit.Buttons);
         }
 
         GridColumn ColumnAt(int index)
@@ -344,7 +368,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         void OnCellMouseClick(DataGridViewCellMouseEventArgs e, int clicks)
         {
             if (e.RowIndex < 0) return;
-            int handle = ToHandle(e.RowIndex);
+            int handle = newItemFocused ? GridControl.NewItemRowHandle : e.RowIndex;
             GridColumn column = ColumnAt(e.ColumnIndex);
             if (clicks == 1 && column != null)
             {
@@ -355,7 +379,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 RepositoryItemButtonEdit edit = column.ColumnEdit as RepositoryItemButtonEdit;
                 EditorButton button = edit == null ? null : EditorButtonPainter.HitTest(GridControl.Columns[e.ColumnIndex].Width, e.X, edit.Buttons);
                 if (button != null)
-                    edit.PerformClick(new ButtonEdit { EditValue = GridControl.Rows[e.RowIndex].Cells[e.ColumnIndex].Value }, button);
+                    edit.PerformClick(new ButtonEdit { EditValue = newItemFocused ? null : GridControl.Rows[e.RowIndex].Cells[e.ColumnIndex].Value }, button);
             }
             RowClick?.Invoke(this, new RowClickEventArgs(new DXMouseEventArgs(e.Button, clicks, e.X, e.Y, 0), handle));
         }
@@ -370,14 +394,42 @@ namespace DevExpress.XtraGrid.Views.Grid
                             row.Cells[column.Column.Index].Value = UnboundData(column, row.Index, null, true);
         }
 
-        int ToHandle(int rowIndex)
+        bool NewItemRowShown
         {
-            return GridControl.Rows[rowIndex].IsNewRow ? GridControl.NewItemRowHandle : rowIndex;
+            get { return OptionsView.NewItemRowPosition != NewItemRowPosition.None && OptionsBehavior.AllowAddRows != DefaultBoolean.False; }
         }
 
         internal void UpdateNewItemRow()
         {
-            GridControl.AllowUserToAddRows = OptionsView.NewItemRowPosition != NewItemRowPosition.None && OptionsBehavior.AllowAddRows != DefaultBoolean.False;
+            if (NewItemRowShown && newItemRow == null)
+            {
+                newItemRow = new DataGridView
+                {
+                    Dock = DockStyle.Bottom, Height = 24, ColumnHeadersVisible = false, AllowUserToAddRows = false, ReadOnly = true,
+                    ScrollBars = ScrollBars.None, RowHeadersWidth = GridControl.RowHeadersWidth
+                };
+                newItemRow.CellPainting += PaintButtons;
+                newItemRow.CellMouseClick += (s, e) =>
+                {
+                    FocusedRowHandle = GridControl.NewItemRowHandle;
+                    OnCellMouseClick(e, 1);
+                };
+                GridControl.Parent.Controls.Add(newItemRow);
+                SyncNewItemRow();
+            }
+            if (newItemRow != null) newItemRow.Visible = NewItemRowShown;
+            if (!NewItemRowShown) newItemFocused = false;
+        }
+
+        /// <summary>Gives the new-item row the grid's columns.</summary>
+        internal void SyncNewItemRow()
+        {
+            if (newItemRow == null) return;
+            newItemRow.Rows.Clear();
+            newItemRow.Columns.Clear();
+            foreach (DataGridViewColumn column in GridControl.Columns)
+                newItemRow.Columns.Add(new DataGridViewTextBoxColumn { Width = column.Width, Visible = column.Visible });
+            if (newItemRow.Columns.Count > 0) newItemRow.Rows.Add();
         }
 
         public void PopulateColumns()
@@ -392,18 +444,32 @@ namespace DevExpress.XtraGrid.Views.Grid
             Columns.Clear();
             foreach (DataColumn column in table.Columns)
                 Columns.AddField(column.ColumnName);
+            SyncNewItemRow();
         }
 
         public int FocusedRowHandle
         {
             get
             {
-                DataGridViewRow row = GridControl.CurrentRow;
-                if (row != null) return ToHandle(row.Index);
                 IList list = GridControl.List;
+                if (newItemFocused || (NewItemRowShown && (list == null || list.Count == 0))) return GridControl.NewItemRowHandle;
+                DataGridViewRow row = GridControl.CurrentRow;
+                if (row != null) return row.Index;
                 if (list == null || list.Count == 0) return GridControl.InvalidRowHandle;
                 CurrencyManager manager = GridControl.BindingContext == null ? null : GridControl.BindingContext[GridControl.BoundSource] as CurrencyManager;
                 return manager == null ? 0 : manager.Position;
+            }
+            set
+            {
+                if (value >= 0 && value < GridControl.Rows.Count)
+                    foreach (DataGridViewColumn column in GridControl.Columns)
+                        if (column.Visible)
+                        {
+                            GridControl.CurrentCell = GridControl.Rows[value].Cells[column.Index];
+                            break;
+                        }
+                newItemFocused = value == GridControl.NewItemRowHandle && NewItemRowShown;
+                if (newItemFocused) GridControl.ClearSelection();
             }
         }
 

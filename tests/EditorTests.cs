@@ -1,0 +1,179 @@
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraTreeList.Nodes;
+using makelist;
+using WZStats;
+using Xunit;
+
+public class EditorTests
+{
+    [Fact]
+    public void Editor_ShowsTheTable_AndAPropertyEditReachesTheDataTable()
+    {
+        using (MainForm main = Env.NewMainForm())
+        {
+            main.OpenFile(Env.Sample);
+            EditorForm form = main.OpenStatEditor_forCommonFile("weapons.txt", "Cannon1Mk1");
+            try
+            {
+                Assert.Equal(4, form.gridControl1.Rows.Count);
+                Assert.Equal(2, form.dataNavigator1.Position);
+                Assert.Equal(2, form.gridView1.FocusedRowHandle);
+                Assert.Equal(new[] { "CheckMarkSelection", "Name", "Code" }, form.gridControl1.Columns.Cast<DataGridViewColumn>().OrderBy(c => c.DisplayIndex).Take(3).Select(c => c.Name));
+
+                DataGridView properties = (DataGridView)form.vGridControl1.Controls[0];
+                string[] captions = properties.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToArray();
+                Assert.Equal(new[] { "Name", "Main", "Code", "Combat", "Weapon class", "Damage", "Long range", "Research", "Total research points" }, captions);
+                Assert.Equal("Cannon1Mk1", properties.Rows[2].Cells[1].Value);
+
+                properties.Rows[5].Cells[1].Value = "40";
+                Assert.Equal(40, Env.Row(main.OpenedStats, "weapons.txt", "Cannon1Mk1")["Damage"]);
+                form.dataNavigator1.Position = 0;
+                Assert.Equal(14, properties.Rows[5].Cells[1].Value);
+
+                properties.CurrentCell = properties.Rows[5].Cells[0];
+                Assert.Equal("Damage of one shot", form.memoDescr.Text);
+            }
+            finally { form.Close(); }
+        }
+    }
+
+    /// <summary>
+    /// For a table the open file lacks, choice 1 of the options dialog loads it from mp.wz.
+    /// </summary>
+    [Fact]
+    public void MissingTable_ChoiceOne_LoadsItFromTheGameFolder()
+    {
+        using (MainForm main = Env.NewMainForm())
+        using (Timer answer = new Timer { Interval = 200 })
+        {
+            main.OpenFile(Env.Sample);
+            int ticks = 0;
+            answer.Tick += (s, e) =>
+            {
+                OptionsMessageForm options = Application.OpenForms.OfType<OptionsMessageForm>().FirstOrDefault();
+                if (options == null && ++ticks < 50) return;
+                answer.Stop();
+                if (options == null) return;
+                options.radioGroup1.SelectedIndex = ticks < 50 ? 1 : -1;
+                options.DialogResult = ticks < 50 ? DialogResult.OK : DialogResult.Cancel;
+            };
+            answer.Start();
+            EditorForm form = main.OpenStatEditor_forCommonFile("body.txt");
+            Assert.NotNull(form);
+            form.Close();
+            Assert.False(form.read_only);
+            Assert.Equal(130, Env.Row(main.OpenedStats, "body.txt", "Body5REC")["Hitpoints"]);
+        }
+    }
+
+    /// <summary>
+    /// Adds a prerequisite through the picker's double-click handler, then deletes it with the
+    /// sub-grid's button: the link table and the count column follow.
+    /// </summary>
+    [Fact]
+    public void Prerequisites_AddAndDeleteLinks_UpdateTheCount()
+    {
+        using (MainForm main = Env.NewMainForm())
+        {
+            main.OpenedStats = Env.OriginalStats(main);
+            EditorForm form = main.OpenStatEditor_forCommonFile("research.txt", "R-Struc-Factory");
+            try
+            {
+                DataTable research = main.OpenedStats.FileList["research.txt"].data;
+                DataTable links = main.OpenedStats.FileList["prresearch.txt"].data;
+                LinkGrid grid = Env.Find<LinkGrid>(form.ContainerForValueList);
+                Assert.Equal(1, grid.gridControl1.Rows.Count);
+
+                grid.gridView1.FocusedRowHandle = GridControl.NewItemRowHandle;
+                ListSelect picker = new ListSelect();
+                picker.gridControl1.DataSource = research;
+                picker.dataNavigator1.Position = 2;
+                Stats.Linker linker = new Stats.Linker((string)main.OpenedStats.statfields.SelectFields("research.txt", "Caption = 'Prerequisites'")[0]["Expression"], "Prerequisites");
+                RowClickEventArgs doubleClick = new RowClickEventArgs(new DXMouseEventArgs(MouseButtons.Left, 2, 1, 1, 0), 0);
+                Env.Call(main, "LinkSelect_RowClick", picker.gridView1, doubleClick, null, linker, picker, grid.gridView1, form.gridView1, form, 0);
+
+                Assert.Single(links.Select("ResearchCode = 'R-Struc-Factory' AND PreresearchCode = 'R-Vehicle-Body01'"));
+                Assert.Equal(2, Env.Row(main.OpenedStats, "research.txt", "R-Struc-Factory")["Prerequisites"]);
+                Assert.Equal(2, grid.gridControl1.Rows.Count);
+
+                grid.gridView1.FocusedRowHandle = 1;
+                grid.simpleButton1.PerformClick();
+                Assert.Empty(links.Select("ResearchCode = 'R-Struc-Factory' AND PreresearchCode = 'R-Vehicle-Body01'"));
+                Assert.Equal(1, Env.Row(main.OpenedStats, "research.txt", "R-Struc-Factory")["Prerequisites"]);
+            }
+            finally { form.Close(); }
+        }
+    }
+
+    [Fact]
+    public void ResearchTree_ShowsTwoLevelsOfPrerequisites()
+    {
+        using (MainForm main = Env.NewMainForm())
+        {
+            main.OpenedStats = Env.OriginalStats(main);
+            EditorForm form = main.OpenStatEditor_forCommonFile("research.txt", "R-Wpn-MG2Mk1");
+            try
+            {
+                TreeListNode root = (TreeListNode)form.treeList1.Nodes.Cast<TreeNode>().Single();
+                Assert.StartsWith("R-Wpn-MG2Mk1", root.Text);
+                Assert.Equal(new[] { "R-Wpn-MG1Mk1", "R-Vehicle-Body01" }, root.Nodes.Cast<TreeNode>().Select(n => n.Text.Split(' ')[0]));
+                Assert.All(root.Nodes.Cast<TreeNode>(), n => Assert.StartsWith("R-Sys-Engineering01", n.Nodes.Cast<TreeNode>().Single().Text));
+                DataRowView record = (DataRowView)form.treeList1.GetDataRecordByNode((TreeListNode)root.Nodes[1].Nodes[0]);
+                Assert.Equal(3, record["ParentID"]);
+            }
+            finally { form.Close(); }
+        }
+    }
+
+    [Fact]
+    public void CheckedRows_AreComparedSideBySide()
+    {
+        using (MainForm main = Env.NewMainForm())
+        {
+            main.OpenFile(Env.Sample);
+            EditorForm form = main.OpenStatEditor_forCommonFile("weapons.txt");
+            try
+            {
+                form.SelectionClass.SelectRow(0, true);
+                form.SelectionClass.SelectRow(2, true);
+                DataTable compared = (DataTable)form.vGridComparison.DataSource;
+                Assert.Equal(new object[] { "MG1Mk1", "Cannon1Mk1" }, compared.Rows.Cast<DataRow>().Select(r => r["Code"]));
+                DataGridView columns = (DataGridView)form.vGridComparison.Controls[0];
+                Assert.Equal(3, columns.Columns.Count);
+                form.SelectionClass.SelectRow(0, false);
+                Assert.Single(((DataTable)form.vGridComparison.DataSource).Rows);
+            }
+            finally { form.Close(); }
+        }
+    }
+
+    /// <summary>
+    /// An item's sum is its own points plus each distinct prerequisite's, once; components and
+    /// structures take the sum of the research that gives them.
+    /// </summary>
+    [Fact]
+    public void ResearchPoints_SumDistinctPrerequisites()
+    {
+        using (MainForm main = Env.NewMainForm())
+        {
+            Stats stats = Env.OriginalStats(main);
+            ClassResearch research = new ClassResearch(stats);
+            Assert.Equal(750, research.ComputeResearchPoints("R-Wpn-MG2Mk1"));
+            Assert.Equal(750, research.ComputeResearchPoints("MG2Mk1"));
+            Assert.Equal(350, research.ComputeResearchPoints("A0LightFactory"));
+            Assert.Equal(-1, research.ComputeResearchPoints("Cannon1Mk1"));
+
+            stats.CodeFunctions_PerformForcedCalculations();
+            Assert.Equal(750, Env.Row(stats, "weapons.txt", "MG2Mk1")["Total research points"]);
+            Env.Row(stats, "research.txt", "R-Sys-Engineering01")["Research points"] = 200;
+            stats.CodeFunctions_PerformForcedCalculations();
+            Assert.Equal(850, Env.Row(stats, "research.txt", "R-Wpn-MG2Mk1")["Total research points"]);
+            Assert.Equal(-1, Env.Row(stats, "weapons.txt", "Cannon1Mk1")["Total research points"]);
+        }
+    }
+}
