@@ -43,6 +43,27 @@ public class EditorTests
     }
 
     /// <summary>
+    /// Each of the 17 table links opens an editor on its table, with the stock stats loaded.
+    /// </summary>
+    [Fact]
+    public void EveryTableLink_OpensAnEditorOnItsTable()
+    {
+        using (MainForm main = Env.NewMainForm())
+        {
+            main.OpenedStats = Env.OriginalStats(main);
+            foreach (string table in new[] { "weapons.txt", "body.txt", "propulsion.txt", "structures.txt", "research.txt", "functions.txt",
+                "weaponmodifier.txt", "structuremodifier.txt", "construction.txt", "repair.txt", "terraintable.txt", "templates.txt",
+                "sensor.txt", "features.txt", "weaponsounds.txt", "bodypropulsionimd.txt", "brain.txt" })
+            {
+                EditorForm form = main.OpenStatEditor_forCommonFile(table);
+                Assert.Equal("Stat editor for " + table, form.Text);
+                Assert.Equal(main.OpenedStats.FileList[table].data.Rows.Count, form.gridControl1.Rows.Count);
+                form.Close();
+            }
+        }
+    }
+
+    /// <summary>
     /// For a table the open file lacks, choice 1 of the options dialog loads it from mp.wz.
     /// </summary>
     [Fact]
