@@ -51,9 +51,7 @@ public class EditorTests
         using (MainForm main = Env.NewMainForm())
         {
             main.OpenedStats = Env.OriginalStats(main);
-            foreach (string table in new[] { "weapons.txt", "body.txt", "propulsion.txt", "structures.txt", "research.txt", "functions.txt",
-                "weaponmodifier.txt", "structuremodifier.txt", "construction.txt", "repair.txt", "terraintable.txt", "templates.txt",
-                "sensor.txt", "features.txt", "weaponsounds.txt", "bodypropulsionimd.txt", "brain.txt" })
+            foreach (string table in Env.EditorTables)
             {
                 EditorForm form = main.OpenStatEditor_forCommonFile(table);
                 Assert.Equal("Stat editor for " + table, form.Text);
@@ -73,18 +71,19 @@ public class EditorTests
         using (Timer answer = new Timer { Interval = 200 })
         {
             main.OpenFile(Env.Sample);
-            int ticks = 0;
+            // Answers the options dialog with choice 1 and cancels any other dialog.
             answer.Tick += (s, e) =>
             {
-                OptionsMessageForm options = Application.OpenForms.OfType<OptionsMessageForm>().FirstOrDefault();
-                if (options == null && ++ticks < 50) return;
-                answer.Stop();
-                if (options == null) return;
-                options.radioGroup1.SelectedIndex = ticks < 50 ? 1 : -1;
-                options.DialogResult = ticks < 50 ? DialogResult.OK : DialogResult.Cancel;
+                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+                {
+                    OptionsMessageForm options = open as OptionsMessageForm;
+                    if (options != null) options.radioGroup1.SelectedIndex = 1;
+                    open.DialogResult = options != null ? DialogResult.OK : DialogResult.Cancel;
+                }
             };
             answer.Start();
             EditorForm form = main.OpenStatEditor_forCommonFile("body.txt");
+            answer.Stop();
             Assert.NotNull(form);
             form.Close();
             Assert.False(form.read_only);

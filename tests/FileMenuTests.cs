@@ -94,12 +94,13 @@ public class FileMenuTests
         using (MainForm form = Env.NewMainForm())
         {
             form.OpenFile(Env.Sample);
+            Stats stats = form.OpenedStats;
             string err;
-            Assert.True(form.TryLoadOriginalStats(Env.WzDir, ref form.OpenedStats, out err));
-            Assert.Equal(12, Env.Row(form.OpenedStats, "weapons.txt", "MG1Mk1")["Damage"]);
-            Assert.Equal(100, Env.Row(form.OpenedStats, "research.txt", "R-Sys-Engineering01")["Research points"]);
-            Assert.Equal("Machinegun Research", Env.Row(form.OpenedStats, "research.txt", "R-Wpn-MG1Mk1")["Name"]);
-            Assert.False(form.TryLoadOriginalStats(Env.Dir, ref form.OpenedStats, out err));
+            Assert.True(form.TryLoadOriginalStats(Env.WzDir, ref stats, out err));
+            Assert.Equal(12, Env.Row(stats, "weapons.txt", "MG1Mk1")["Damage"]);
+            Assert.Equal(100, Env.Row(stats, "research.txt", "R-Sys-Engineering01")["Research points"]);
+            Assert.Equal("Machinegun Research", Env.Row(stats, "research.txt", "R-Wpn-MG1Mk1")["Name"]);
+            Assert.False(form.TryLoadOriginalStats(Env.Dir, ref stats, out err));
         }
     }
 

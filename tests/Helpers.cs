@@ -18,6 +18,11 @@ static class Env
     public static string WzDir { get { return Path.Combine(Dir, "wz"); } }
     public static string Sample { get { return Path.Combine(Dir, "4c-Rush.wz"); } }
 
+    /// <summary>The tables of the 17 table links.</summary>
+    public static readonly string[] EditorTables = { "weapons.txt", "body.txt", "propulsion.txt", "structures.txt", "research.txt",
+        "functions.txt", "weaponmodifier.txt", "structuremodifier.txt", "construction.txt", "repair.txt", "terraintable.txt",
+        "templates.txt", "sensor.txt", "features.txt", "weaponsounds.txt", "bodypropulsionimd.txt", "brain.txt" };
+
     /// <summary>A main window as the program builds it, with the stand-in game folder set; the
     /// current directory is the one holding filelist.csv, as MainForm_Load makes it.</summary>
     public static MainForm NewMainForm()

@@ -72,10 +72,7 @@ public class MainWindowTests
             Assert.Equal(new[] { "Set path to WZ directory.." }, ((ToolStripMenuItem)menu[2]).DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
 
             Stats stats = new Stats("filelist.csv", "stats_metadata.csv", form);
-            foreach (string table in new[] { "weapons.txt", "body.txt", "propulsion.txt", "structures.txt", "research.txt", "functions.txt",
-                "weaponmodifier.txt", "structuremodifier.txt", "construction.txt", "repair.txt", "terraintable.txt", "templates.txt", "sensor.txt",
-                "features.txt", "weaponsounds.txt", "bodypropulsionimd.txt", "brain.txt", "prresearch.txt", "resultstructure.txt",
-                "resultcomponent.txt", "wzfileinfo.txt" })
+            foreach (string table in Env.EditorTables.Concat(new[] { "prresearch.txt", "resultstructure.txt", "resultcomponent.txt", "wzfileinfo.txt" }))
             {
                 Assert.True(stats.FileList.ContainsKey(table), table);
                 Assert.NotEmpty(stats.statfields.SelectFields(table));
