@@ -390,8 +390,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             foreach (GridColumn column in Columns)
                 if (column.UnboundType != UnboundColumnType.Bound)
                     foreach (DataGridViewRow row in GridControl.Rows)
-                        if (!row.IsNewRow)
-                            row.Cells[column.Column.Index].Value = UnboundData(column, row.Index, null, true);
+                        row.Cells[column.Column.Index].Value = UnboundData(column, row.Index, null, true);
         }
 
         bool NewItemRowShown
