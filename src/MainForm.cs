@@ -531,12 +531,13 @@ namespace WZStats
         }
 
         /// <summary>
-        /// RowDeleted handler on the link table: lowers the count column of the main row under the
-        /// navigator by one. It relies on the sub-grid showing only links of that row, so a deleted
-        /// link belongs to it. With no valid position, it only shows a message and the count stays
+        /// RowDeleted handler on the link table: sets the count column of the main row under the
+        /// navigator to the number of links that the sub-grid's view dw, filtered to that row, still
+        /// shows. Every editor ever opened on the table has its own handler, and each so leaves its
+        /// row's count right. With no valid position, it only shows a message and the count stays
         /// unchanged.
         /// </summary>
-        private void LinkEngine_DeleteLinkRow(object sender, DataRowChangeEventArgs e, EditorForm form,string Rfile,string LinkCountField)
+        private void LinkEngine_DeleteLinkRow(object sender, DataRowChangeEventArgs e, EditorForm form,string Rfile,string LinkCountField, DataView dw)
         
         {
             int row = form.dataNavigator1.Position;
@@ -551,7 +552,7 @@ namespace WZStats
                 return;
             }
 
-            form.stats.FileList[Rfile].data.Rows[row][LinkCountField] = Convert.ToInt32(form.stats.FileList[Rfile].data.Rows[row][LinkCountField]) - 1;
+            form.stats.FileList[Rfile].data.Rows[row][LinkCountField] = dw.Count;
            
         }
         #endregion Forms_branch
@@ -715,8 +716,6 @@ namespace WZStats
                                  foreach (string lfile in linker.lfiles) ConfirmLoadNames(stats, lfile);
 
                                  DataTable rtbl = stats.FileList[linker.link_file].data;
-                                 //Add event handler for remove left-joined rows for deleted rows if not lonly last columns loaded but load too
-                                 rtbl.RowDeleted += (sender, e) => LinkEngine_DeleteLinkRow(sender, e, editform, filename, field["Caption"].ToString());
 
                                 //join connector table with files if exists
                                 bool need_replace_key = false;
@@ -738,6 +737,8 @@ namespace WZStats
                                  GridControl gc = GridControlControl.gridControl1;
 
                                  DataView dw = new DataView(rtbl);
+                                 //Add event handler for remove left-joined rows for deleted rows if not lonly last columns loaded but load too
+                                 rtbl.RowDeleted += (sender, e) => LinkEngine_DeleteLinkRow(sender, e, editform, filename, field["Caption"].ToString(), dw);
                                  DevExpress.XtraGrid.Views.Grid.GridView vgridview = GridControlControl.gridView1;
 
                                  gc.DataSource = dw;

@@ -36,7 +36,6 @@ namespace WZStats
             this.ControlBox = false;
             this.Name = "WaitForm1";
             this.ShowInTaskbar = false;
-            this.TopMost = true;
             this.Text = "Loading";
             this.ResumeLayout(false);
 

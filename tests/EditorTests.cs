@@ -93,7 +93,8 @@ public class EditorTests
 
     /// <summary>
     /// Adds a prerequisite through the picker's double-click handler, then deletes it with the
-    /// sub-grid's button: the link table and the count column follow.
+    /// sub-grid's button: the link table and the count column follow, and the handlers of research
+    /// editors opened before, closed or still open, leave their rows' counts right.
     /// </summary>
     [Fact]
     public void Prerequisites_AddAndDeleteLinks_UpdateTheCount()
@@ -101,6 +102,8 @@ public class EditorTests
         using (MainForm main = Env.NewMainForm())
         {
             main.OpenedStats = Env.OriginalStats(main);
+            main.OpenStatEditor_forCommonFile("research.txt", "R-Sys-Engineering01").Close();
+            EditorForm other = main.OpenStatEditor_forCommonFile("research.txt", "R-Wpn-MG1Mk1");
             EditorForm form = main.OpenStatEditor_forCommonFile("research.txt", "R-Struc-Factory");
             try
             {
@@ -125,8 +128,10 @@ public class EditorTests
                 grid.simpleButton1.PerformClick();
                 Assert.Empty(links.Select("ResearchCode = 'R-Struc-Factory' AND PreresearchCode = 'R-Vehicle-Body01'"));
                 Assert.Equal(1, Env.Row(main.OpenedStats, "research.txt", "R-Struc-Factory")["Prerequisites"]);
+                Assert.Equal(0, Env.Row(main.OpenedStats, "research.txt", "R-Sys-Engineering01")["Prerequisites"]);
+                Assert.Equal(1, Env.Row(main.OpenedStats, "research.txt", "R-Wpn-MG1Mk1")["Prerequisites"]);
             }
-            finally { form.Close(); }
+            finally { form.Close(); other.Close(); }
         }
     }
 

@@ -338,7 +338,11 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (previous != focusedRowHandle)
                     FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(previous, focusedRowHandle));
             };
-            grid.DataBindingComplete += (s, e) => RefreshData();
+            grid.DataBindingComplete += (s, e) =>
+            {
+                RefreshData();
+                if (OptionsView.RowAutoHeight) AutoHeightRows();
+            };
             grid.CellPainting += PaintButtons;
             grid.DataError += (s, e) => e.ThrowException = false;
         }
@@ -391,6 +395,14 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (column.UnboundType != UnboundColumnType.Bound)
                     foreach (DataGridViewRow row in GridControl.Rows)
                         row.Cells[column.Column.Index].Value = UnboundData(column, row.Index, null, true);
+        }
+
+        /// <summary>Mono rebinds the rows one line high when the window is shown, and its measure
+        /// leaves out the 4 pixels that the cell's painting keeps free, hiding a last line.</summary>
+        void AutoHeightRows()
+        {
+            GridControl.AutoResizeRows(DataGridViewAutoSizeRowsMode.AllCells);
+            foreach (DataGridViewRow row in GridControl.Rows) row.Height += 4;
         }
 
         bool NewItemRowShown

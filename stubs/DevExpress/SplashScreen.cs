@@ -33,7 +33,9 @@ namespace DevExpress.XtraSplashScreen
         public static void CloseForm()
         {
             if (waitForm == null) return;
-            waitForm.Close();
+            // Dispose, not Close: under a window manager Mono leaves a form shown during a
+            // dialog on screen when it is only closed.
+            waitForm.Dispose();
             waitForm = null;
         }
     }
