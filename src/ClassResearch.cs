@@ -16,6 +16,10 @@ namespace WZStats
         /// call so a cyclic prerequisite chain stops after about 2000 steps.
         /// </summary>
         private int recursion_counter = 0;
+        /// <summary>
+        /// Codes whose prerequisites ResearchPrerequisites has already listed in this computation.
+        /// </summary>
+        private HashSet<string> expanded_codes = new HashSet<string>();
 
         public ClassResearch(Stats s)
         {
@@ -29,7 +33,8 @@ namespace WZStats
 
         /// <summary>
         /// Returns every prerequisite research row, depth first, possibly with repeats when two
-        /// branches share a prerequisite; null when there are none or the cap is hit.
+        /// branches share a prerequisite, whose own prerequisites are listed only the first time;
+        /// null when there are none or the cap is hit.
         /// </summary>
         private List<DataRow> ResearchPrerequisites(DataRow ResearchRow)
         {
@@ -53,6 +58,8 @@ namespace WZStats
                 {
                     // Only the first research row with a matching code is used.
                     list.Add(rows[0]);
+                    if (!expanded_codes.Add(rows[0]["Code"].ToString()))
+                        continue;
 
                     List<DataRow> res = ResearchPrerequisites(rows[0]);
                     if (res != null)
@@ -120,6 +127,7 @@ namespace WZStats
             // Reset before each computation, otherwise earlier calls would use up the recursion
             // budget.
             recursion_counter = 0;
+            expanded_codes.Clear();
             List<DataRow> list = ResearchPrerequisites(desired);
 
             // remove duplicates - shuoldn't be - maybe stats bug

@@ -113,18 +113,19 @@ namespace WZStats
                 if (filename != "")
                 { 
                     // A fresh Stats for each open, so tables from the previous project are not
-                    // mixed in. OpenedFile and the caption change only after Load returns without
-                    // throwing.
-                    OpenedStats = new Stats("filelist.csv", "stats_metadata.csv", this);
+                    // mixed in. OpenedStats, OpenedFile and the caption change only after Load
+                    // returns without throwing.
+                    Stats stats = new Stats("filelist.csv", "stats_metadata.csv", this);
                     memoLog.Text += "\r\nLoading file " + filename + " Wait...";
-                    OpenedStats.Load(filename, "");
+                    stats.Load(filename, "");
+                    OpenedStats = stats;
                     OpenedFile = filename;
                     this.Text = FormCaptionEmpty()+ " " + Path.GetFileName(filename); ;
                
                     memoLog.Text += "\r\nLoaded WZ-file " + Path.GetFileName(filename);
+                    labelCurFile.Text = "Opened file: " + filename;
                 }
                 navBarControl1.Enabled = true;
-                labelCurFile.Text = "Opened file: " + filename;
             }
             catch (Exception e)
             {
@@ -226,14 +227,14 @@ namespace WZStats
                
                 this.Text = FormCaptionEmpty();
                 labelWZdir.Text= "WZ directory path:" + Properties.Settings.Default.WZdir;
-                // With a file argument, OpenFile creates OpenedStats. Only without one is an empty
-                // Stats created here, giving the menu handlers a table list to work with.
+                // With a file argument, OpenFile creates OpenedStats. Only when no file was opened
+                // is an empty Stats created here, giving the menu handlers a table list to work with.
                 if (SelectedFile != "")
                 {
                     if (File.Exists(SelectedFile))
                         OpenFile(SelectedFile);
                 }
-                else
+                if (OpenedStats == null)
                     OpenedStats = new Stats("filelist.csv", "stats_metadata.csv", this);
                 // Starts even when the user declined to set a folder; the loader then returns at
                 // once because the directory test fails.
@@ -428,7 +429,7 @@ namespace WZStats
                 DataTable ltbl;
                 if (form.stats.FileList[selected_file].Loaded)
                     ltbl = form.stats.FileList[selected_file].data;
-                else if (OriginalWzStats.FileList[selected_file].Loaded)
+                else if (OriginalWzStats != null && OriginalWzStats.FileList[selected_file].Loaded)
                     ltbl = OriginalWzStats.FileList[selected_file].data;
                 else
                 {
@@ -533,9 +534,9 @@ namespace WZStats
         /// <summary>
         /// RowDeleted handler on the link table: sets the count column of the main row under the
         /// navigator to the number of links that the sub-grid's view dw, filtered to that row, still
-        /// shows. Every editor ever opened on the table has its own handler, and each so leaves its
-        /// row's count right. With no valid position, it only shows a message and the count stays
-        /// unchanged.
+        /// shows. Every open editor on the table has its own handler, removed when the editor
+        /// closes, and each so leaves its row's count right. With no valid position, it only shows
+        /// a message and the count stays unchanged.
         /// </summary>
         private void LinkEngine_DeleteLinkRow(object sender, DataRowChangeEventArgs e, EditorForm form,string Rfile,string LinkCountField, DataView dw)
         
@@ -629,7 +630,7 @@ namespace WZStats
                             DataTable tbl=null;
                             if (stats.FileList[lister.lfile].Loaded)
                                 tbl = stats.FileList[lister.lfile].data;
-                            else if (OriginalWzStats.FileList[lister.lfile].Loaded)
+                            else if (OriginalWzStats != null && OriginalWzStats.FileList[lister.lfile].Loaded)
                                 tbl = OriginalWzStats.FileList[lister.lfile].data;
                             if (tbl != null)
                             {
@@ -738,7 +739,9 @@ namespace WZStats
 
                                  DataView dw = new DataView(rtbl);
                                  //Add event handler for remove left-joined rows for deleted rows if not lonly last columns loaded but load too
-                                 rtbl.RowDeleted += (sender, e) => LinkEngine_DeleteLinkRow(sender, e, editform, filename, field["Caption"].ToString(), dw);
+                                 DataRowChangeEventHandler delete_handler = (sender, e) => LinkEngine_DeleteLinkRow(sender, e, editform, filename, field["Caption"].ToString(), dw);
+                                 rtbl.RowDeleted += delete_handler;
+                                 editform.FormClosed += (sender, e) => rtbl.RowDeleted -= delete_handler;
                                  DevExpress.XtraGrid.Views.Grid.GridView vgridview = GridControlControl.gridView1;
 
                                  gc.DataSource = dw;
@@ -996,34 +999,41 @@ namespace WZStats
             {
 
                 ShowLoadingPanel();
-                EditorForm form = new EditorForm(OpenedStats);
-                form.Text = "Stat editor for " + filename;
-                bool HaveNames = ConfirmLoadNames(OpenedStats, filename);
-                AdjustEditorForm(OpenedStats, filename, form, HaveNames);
-                if (KeyFieldValue != "")
+                try
                 {
-                    DataTable tbl = OpenedStats.FileList[filename].data;
-                    string keycol = tbl.Columns[ OpenedStats.FileList[filename].KeyColumns[0]].ColumnName;
-                    DataRow[] frow = tbl.Select(keycol + " = '" + KeyFieldValue + "'");
-                    if (frow.Length>0)
+                    EditorForm form = new EditorForm(OpenedStats);
+                    form.Text = "Stat editor for " + filename;
+                    bool HaveNames = ConfirmLoadNames(OpenedStats, filename);
+                    AdjustEditorForm(OpenedStats, filename, form, HaveNames);
+                    if (KeyFieldValue != "")
                     {
-                        // Keeps the focused row at the same distance from the top after the jump.
-                        // Focused 10 with top 4 gives 6, so moving to row 50 sets the top to 44.
-                        // KeyColumns[0] is the index of the table's first key column.
-                        int cur_visible_row = form.gridView1.FocusedRowHandle - form.gridView1.TopRowIndex;
-                        form.dataNavigator1.Position = tbl.Rows.IndexOf(frow[0]);
-                        form.gridView1.TopRowIndex = form.gridView1.FocusedRowHandle - cur_visible_row;
-                        form.gridView1.SelectRow(form.gridView1.FocusedRowHandle);
+                        DataTable tbl = OpenedStats.FileList[filename].data;
+                        string keycol = tbl.Columns[ OpenedStats.FileList[filename].KeyColumns[0]].ColumnName;
+                        DataRow[] frow = tbl.Select(keycol + " = '" + KeyFieldValue + "'");
+                        if (frow.Length>0)
+                        {
+                            // Keeps the focused row at the same distance from the top after the jump.
+                            // Focused 10 with top 4 gives 6, so moving to row 50 sets the top to 44.
+                            // KeyColumns[0] is the index of the table's first key column.
+                            int cur_visible_row = form.gridView1.FocusedRowHandle - form.gridView1.TopRowIndex;
+                            form.dataNavigator1.Position = tbl.Rows.IndexOf(frow[0]);
+                            form.gridView1.TopRowIndex = form.gridView1.FocusedRowHandle - cur_visible_row;
+                            form.gridView1.SelectRow(form.gridView1.FocusedRowHandle);
                         
-                    }
+                        }
 
                     
                     
-                }
+                    }
                 
-                form.Show();
-                HideLoadingPanel();
-                f = form;
+                    form.Show();
+                    f = form;
+                }
+                finally
+                {
+                    // Runs even if building the editor throws, so the wait form is closed.
+                    HideLoadingPanel();
+                }
 
             }
             else
@@ -1043,34 +1053,40 @@ namespace WZStats
                         }
                         else
                         {
-                            EditorForm form_orig = new EditorForm(OriginalWzStats,true);
-                            form_orig.Text = "ORIGINAL WARZONE STATS: " + filename;
-                            bool HaveNames = true;
-                            AdjustEditorForm(OriginalWzStats, filename, form_orig, HaveNames);
-
-                            if (KeyFieldValue != "")
+                            try
                             {
+                                EditorForm form_orig = new EditorForm(OriginalWzStats,true);
+                                form_orig.Text = "ORIGINAL WARZONE STATS: " + filename;
+                                bool HaveNames = true;
+                                AdjustEditorForm(OriginalWzStats, filename, form_orig, HaveNames);
 
-                                DataTable tbl = OriginalWzStats.FileList[filename].data;
-                                string keycol = tbl.Columns[OriginalWzStats.FileList[filename].KeyColumns[0]].ColumnName;
-                                DataRow[] frow = tbl.Select(keycol + " = '" + KeyFieldValue + "'");
-                                if (frow.Length > 0)
+                                if (KeyFieldValue != "")
                                 {
-                                    int cur_visible_row = form_orig.gridView1.FocusedRowHandle - form_orig.gridView1.TopRowIndex;
-                                    form_orig.dataNavigator1.Position = tbl.Rows.IndexOf(frow[0]);
-                                    form_orig.gridView1.TopRowIndex = form_orig.gridView1.FocusedRowHandle - cur_visible_row;
-                                    form_orig.gridView1.SelectRow(form_orig.gridView1.FocusedRowHandle);
+
+                                    DataTable tbl = OriginalWzStats.FileList[filename].data;
+                                    string keycol = tbl.Columns[OriginalWzStats.FileList[filename].KeyColumns[0]].ColumnName;
+                                    DataRow[] frow = tbl.Select(keycol + " = '" + KeyFieldValue + "'");
+                                    if (frow.Length > 0)
+                                    {
+                                        int cur_visible_row = form_orig.gridView1.FocusedRowHandle - form_orig.gridView1.TopRowIndex;
+                                        form_orig.dataNavigator1.Position = tbl.Rows.IndexOf(frow[0]);
+                                        form_orig.gridView1.TopRowIndex = form_orig.gridView1.FocusedRowHandle - cur_visible_row;
+                                        form_orig.gridView1.SelectRow(form_orig.gridView1.FocusedRowHandle);
+
+                                    }
+
+
 
                                 }
 
 
-
+                                form_orig.Show();
+                                f = form_orig;
                             }
-
-
-                            form_orig.Show();
-                            HideLoadingPanel();
-                            f = form_orig;
+                            finally
+                            {
+                                HideLoadingPanel();
+                            }
 
                         }
                     }
@@ -1350,9 +1366,10 @@ namespace WZStats
         /// and this is not Save As. Otherwise, including a project opened from a .wz archive or
         /// none at all, the user picks a .crab target. An existing target is deleted first. The
         /// previously opened file, if it still exists, is passed to Save as origfile. OpenedFile
-        /// then points to the .crab, so later saves go straight through.
+        /// then points to the .crab, so later saves go straight through. Returns false when the
+        /// save fails or the file dialog is cancelled.
         /// </summary>
-        public void SaveCurFile(bool SaveAs=false)
+        public bool SaveCurFile(bool SaveAs=false)
         {
             try
             {
@@ -1372,13 +1389,16 @@ namespace WZStats
                             OpenedFile = crabSaveDialog.FileName;
                             UpdateFormLabels();
                         }
+                        else
+                            return false;
                 }
             }
             catch (Exception e)
             {
                 MessageBox.Show("Save file operation failed with error: " + e.Message);
+                return false;
             }
-
+            return true;
         }
 
         public void UpdateFormLabels()
@@ -1388,9 +1408,9 @@ namespace WZStats
         }
 
         /// <summary>
-        /// Returns false only when the user picks Cancel, which stops opening another file or
-        /// closing the window. There is no prompt when there is no Stats or CheckForLoadedFiles
-        /// returns false.
+        /// Returns false when the user picks Cancel, or Yes and the save fails or is cancelled,
+        /// which stops opening another file or closing the window. There is no prompt when there
+        /// is no Stats or CheckForLoadedFiles returns false.
         /// </summary>
         public bool ProcCloseFile()
         {
@@ -1400,7 +1420,7 @@ namespace WZStats
                 if (dr == System.Windows.Forms.DialogResult.Cancel)
                     return false;
                 if (dr == System.Windows.Forms.DialogResult.Yes)
-                    SaveCurFile();
+                    return SaveCurFile();
             }
             return true;
         }
@@ -1578,7 +1598,7 @@ namespace WZStats
 
         /// <summary>
         /// SaveCurFile runs before LoadMod and may switch OpenedFile to a newly chosen .crab path;
-        /// LoadMod receives OpenedFile as it is after that save.
+        /// LoadMod receives OpenedFile as it is after that save, and does not run if it failed.
         /// </summary>
         private void linkLoadMod_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
@@ -1600,8 +1620,8 @@ namespace WZStats
             if (openFileDialog1.ShowDialog() == DialogResult.OK)
                 if (MessageBox.Show("All current data will be overriden. You need save current file. Confirm?", "Warning", System.Windows.Forms.MessageBoxButtons.OKCancel) == System.Windows.Forms.DialogResult.OK)
                 {
-                    SaveCurFile();
-                    OpenedStats.LoadMod(openFileDialog1.FileName, OpenedFile);
+                    if (SaveCurFile())
+                        OpenedStats.LoadMod(openFileDialog1.FileName, OpenedFile);
                 }
         }
 

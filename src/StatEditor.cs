@@ -61,9 +61,10 @@ namespace WZStats
             // файл pr_research.txt с веткой исследований должен быть открыт для этой функции
             if (!stats.FileList.ContainsKey("prresearch.txt")) return result;
             if (!stats.FileList["prresearch.txt"].Loaded) return result;
-            // Column 0 of prresearch.txt is taken as the item-name column.
+            // Column 0 of prresearch.txt is taken as the item-name column, column 1 as its
+            // prerequisite.
             DataColumn ColName = stats.FileList["prresearch.txt"].data.Columns[0];
-            DataColumn ColWho = stats.FileList["prresearch.txt"].data.Columns[0];
+            DataColumn ColWho = stats.FileList["prresearch.txt"].data.Columns[1];
             DataColumn ColOetsWho = this.stats.FileList["research.txt"].data.Columns["Code"];
             DataRelation rel = new DataRelation("ParentSonRel", ColWho, ColName);
             DataRelation rel2 = new DataRelation("PreResRel", ColOetsWho, ColName);

@@ -94,12 +94,12 @@ namespace WZStats
                     if (data.Columns[i].DataType == typeof(int))
                     {
                         int res = 0;
-                        // An unparsable number leaves that cell DBNull and loading carries on with
-                        // the rest of the row.
+                        // A blank number leaves that cell DBNull and loading carries on with the
+                        // rest of the row; any other unparsable number throws.
                         if (Int32.TryParse( strings[i], out res))
                             r[i] = res;
-                        else
-                            new Exception("Error loading stat files metadata. Filename: " + filename + "\r\n" + "Error: cannot convert value to Int32. Column: " + i.ToString() + " Row = " + line );
+                        else if (strings[i].Trim() != "")
+                            throw new Exception("Error loading stat files metadata. Filename: " + filename + "\r\n" + "Error: cannot convert value to Int32. Column: " + i.ToString() + " Row = " + line );
                     }
                     else
                         r[i] = strings[i];

@@ -119,6 +119,11 @@ namespace WZStats
                 {
                     ErrMsg += "\r\nL-files was not found";
                 }
+                if (this.linkcolumns == null)
+                {
+                    ErrMsg += "\r\nLink columns was not found";
+                }
+                string[] linkcolumns = this.linkcolumns ?? new string[0];
 
                 List<string> linked_column_in_others_files = new List<string>(20);
 
@@ -132,7 +137,7 @@ namespace WZStats
                 }
                 else
                 {
-                    foreach (string linkcol in this.linkcolumns)
+                    foreach (string linkcol in linkcolumns)
                     {
                         if (!linked_column_in_others_files.Contains(linkcol) && stats.FileList[RFile].data.Columns.Contains(linkcol))
                         {
@@ -155,7 +160,7 @@ namespace WZStats
                         }
                         else if (stats.FileList[lfile].Loaded)
                         {
-                            foreach (string linkcol in this.linkcolumns)
+                            foreach (string linkcol in linkcolumns)
                             {
                                 if (!linked_column_in_others_files.Contains(linkcol) && stats.FileList[lfile].data.Columns.Contains(linkcol))
                                 {
@@ -180,7 +185,7 @@ namespace WZStats
                 }
                 else
                 {
-                    foreach (string linkcol in this.linkcolumns)
+                    foreach (string linkcol in linkcolumns)
                     {
                         if (!linked_column_in_others_files.Contains(linkcol) && stats.FileList[this.link_file].data.Columns.Contains(linkcol))
                         {
@@ -573,29 +578,28 @@ namespace WZStats
                 // Results are computed off the UI thread into per-row caches keyed by the
                 // destination column's index in ResultingFields. Every destination column of a row
                 // gets the same single calculated value.
-                Dictionary<string, Dictionary<int, object>[]> ThUpdateList = new Dictionary<string, Dictionary<int, object>[]>();
+                Dictionary<string, Dictionary<DataRow, Dictionary<int, object>>> ThUpdateList = new Dictionary<string, Dictionary<DataRow, Dictionary<int, object>>>();
                 // put results into array then apply results
                 List<string> BuildList;
                 DataTable UTable;
-                Dictionary<int, object>[] CacheArray;
+                Dictionary<DataRow, Dictionary<int, object>> CacheArray;
                 foreach (string ufilename in ResultingFields.Keys)
                 {
                     BuildList = ResultingFields[ufilename];
                     if (stats.FileList[ufilename].Loaded && !ThUpdateList.ContainsKey(ufilename))
                     {
                         UTable = stats.FileList[ufilename].data;
-                        // The cache is sized from the row count at calculation time. The apply
-                        // step reads it by the live row index, so the table must keep the same
-                        // number of rows in between.
-                        CacheArray = new Dictionary<int, object>[UTable.Rows.Count];
+                        // The cache is keyed by the rows present at calculation time. The apply
+                        // step skips rows added since, and files loaded since.
+                        CacheArray = new Dictionary<DataRow, Dictionary<int, object>>();
                         object calculated_result;
                         for (int irecord = 0; irecord < UTable.Rows.Count; irecord++)
                         {
-                            CacheArray[irecord] = new Dictionary<int, object>();
+                            CacheArray[UTable.Rows[irecord]] = new Dictionary<int, object>();
                             calculated_result = CalculateFuncRef(UTable.Rows[irecord]);
                             for (int icountrez = 0; icountrez < BuildList.Count; icountrez++)
                             {
-                                CacheArray[irecord].Add(icountrez, calculated_result);
+                                CacheArray[UTable.Rows[irecord]].Add(icountrez, calculated_result);
                             }
                         }
                         ThUpdateList.Add(ufilename, CacheArray);
@@ -617,7 +621,7 @@ namespace WZStats
                         foreach (string ufilename2 in ResultingFields.Keys)
                         {
                             ResultCachedList = ResultingFields[ufilename2];
-                            if (stats.FileList[ufilename2].Loaded)
+                            if (stats.FileList[ufilename2].Loaded && ThUpdateList.ContainsKey(ufilename2))
                             {
                                 // Before writing results, the handlers on a file that is also a
                                 // dependency are detached. Otherwise each write would raise
@@ -628,19 +632,21 @@ namespace WZStats
                                 if (NotNeedChangedEvents) { DetachEventsFromFile(ufilename2); }
                                 for (int irecord = 0; irecord < UTable2.Rows.Count; irecord++)
                                 {
+                                    DataRow cached_row = UTable2.Rows[irecord];
+                                    if (!ThUpdateList[ufilename2].ContainsKey(cached_row)) { continue; }
                                     for (int icountrez = 0; icountrez < ResultCachedList.Count; icountrez++)
                                     {
                                         // A null result is stored as -1, because the destination
                                         // column may be typed Int32 and cannot hold null.
                                         // GetResearchPoints returns null for zero or negative
                                         // points, so those show as -1.
-                                        if (ThUpdateList[ufilename2][irecord][icountrez] == null)
+                                        if (ThUpdateList[ufilename2][cached_row][icountrez] == null)
                                         {
                                             UTable2.Rows[irecord][ResultCachedList[icountrez]] = -1;
                                         }
                                         else
                                         {
-                                            UTable2.Rows[irecord][ResultCachedList[icountrez]] = ThUpdateList[ufilename2][irecord][icountrez];
+                                            UTable2.Rows[irecord][ResultCachedList[icountrez]] = ThUpdateList[ufilename2][cached_row][icountrez];
                                         }
                                     }
                                 }
@@ -937,7 +943,7 @@ namespace WZStats
                 }
 
 
-                if (FileList.ContainsValue(statfile))
+                if (FileList.Values.Any(f => f.path == statfile.path))
                 {
                     Exception e =
                     new Exception("Loading list of files error: Path of file used more than 1 time " + FilesListcsv_filename + " Both columns in file should have unique values. Row number: " + int_csvrow.ToString());
@@ -949,7 +955,7 @@ namespace WZStats
 
             //  Load metadata for stat-files
             this.statfields = new StatMetadata();
-            statfields.Load("stats_metadata.csv");
+            statfields.Load(StatsMetadata_filename);
 
             this.wzfileinfo = new WZFileInfo(this);
 
@@ -1033,13 +1039,15 @@ namespace WZStats
             foreach (string filename in FileList.Keys)
             {
                 StatFile statfile = FileList[filename];
+                string first_line = statfile.stored_first_line;
                 try
                 {
                     if (!FileList[filename].IsNames)
                     {
-                        statfile.data = new DataTable(filename); ;
-                        if (LoadStats(filename, ref statfile.data, txt_content, statfile.HaveHeader))
+                        DataTable data = new DataTable(filename); ;
+                        if (LoadStats(filename, ref data, txt_content, statfile.HaveHeader))
                         {
+                            statfile.data = data;
                             statfile.Loaded = true;
                             return true;
                         }
@@ -1052,6 +1060,8 @@ namespace WZStats
                         statfile.data = null;
                     }
                 }
+                // A failed attempt leaves the table's stored first line as it was.
+                statfile.stored_first_line = first_line;
             }
             return false;
         }
@@ -1068,8 +1078,8 @@ namespace WZStats
             }
             catch (System.Exception e)
             {
-                string extension = WZzip_filepath.Substring(WZzip_filepath.Length - 3, 3).ToLower();
-                if (extension == ".wz" && extension == ".crab")
+                string extension = Path.GetExtension(WZzip_filepath).ToLower();
+                if (extension == ".wz" || extension == ".crab")
                 {
                     throw e;
                 }
@@ -1127,6 +1137,7 @@ namespace WZStats
                                     new System.Exception("Error: loading stat file failed\r\n"+
                                                         "                                              FileName=" + filename + "\r\n"+
                                                         "Error message: " + e.Message);
+                                WZ_container.Dispose();
                                 throw e2;
                             }
                             FileList[filename] = statfile;
@@ -1357,7 +1368,7 @@ namespace WZStats
             string[] rows = filecontent.Split(new string[] { "\n" }, StringSplitOptions.None);
             FileList[filename].stored_first_line = "";
             //LOAD data
-            for (int row = 0; row < (rows.Length - 1); ++row)
+            for (int row = 0; row < rows.Length; ++row)
             {
                 string rowcontent = rows[row];
                 if (rowcontent.Trim() == "") { continue; }
@@ -1491,15 +1502,15 @@ namespace WZStats
 
         public void Save(string wzfilename, string sourcewzfile = "")
         {
-            if (sourcewzfile != "" && sourcewzfile != wzfilename)
-            {
-                File.Copy(sourcewzfile, wzfilename);
-            }
             // The target always gets a ".crab" extension when it lacks one, so "map.wz" is saved
-            // as "map.wz.crab".
+            // as "map.wz.crab", and the source is copied there.
             if (!Regex.IsMatch(wzfilename, @".+\.crab$"))
             {
                 wzfilename += ".crab";
+            }
+            if (sourcewzfile != "" && sourcewzfile != wzfilename)
+            {
+                File.Copy(sourcewzfile, wzfilename);
             }
             UpdateStatFile(wzfilename);
         }
@@ -1585,6 +1596,7 @@ namespace WZStats
                             System.Exception e = new System.Exception("Error save stats: names file " + current_namefilename + " should have flag 'names' into file table ");
                             throw e;
                         }
+                        if (namefilerecord.names_data == null) { namefilerecord.names_data = new Dictionary<string, string>(); }
                         indxCode = statfile.data.Columns.IndexOf("Code");
                         indxNameValue = statfile.data.Columns.IndexOf("Name");
                     }

@@ -1,4 +1,6 @@
+using System;
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Utils;
@@ -11,6 +13,13 @@ using Xunit;
 
 public class EditorTests
 {
+    /// <summary>Runs an action on the calling thread just before the posted work.</summary>
+    class ActFirstContext : System.Threading.SynchronizationContext
+    {
+        public Action First;
+        public override void Send(System.Threading.SendOrPostCallback work, object state) { First(); work(state); }
+    }
+
     [Fact]
     public void Editor_ShowsTheTable_AndAPropertyEditReachesTheDataTable()
     {
@@ -94,7 +103,8 @@ public class EditorTests
     /// <summary>
     /// Adds a prerequisite through the picker's double-click handler, then deletes it with the
     /// sub-grid's button: the link table and the count column follow, and the handlers of research
-    /// editors opened before, closed or still open, leave their rows' counts right.
+    /// editors opened before, closed or still open, leave their rows' counts right; closed editors
+    /// leave no handler on the link table.
     /// </summary>
     [Fact]
     public void Prerequisites_AddAndDeleteLinks_UpdateTheCount()
@@ -102,6 +112,8 @@ public class EditorTests
         using (MainForm main = Env.NewMainForm())
         {
             main.OpenedStats = Env.OriginalStats(main);
+            Func<int> deleteHandlers = () => Env.Field<Delegate>(main.OpenedStats.FileList["prresearch.txt"].data, "_onRowDeletedDelegate")?.GetInvocationList().Length ?? 0;
+            int handlersBefore = deleteHandlers();
             main.OpenStatEditor_forCommonFile("research.txt", "R-Sys-Engineering01").Close();
             EditorForm other = main.OpenStatEditor_forCommonFile("research.txt", "R-Wpn-MG1Mk1");
             EditorForm form = main.OpenStatEditor_forCommonFile("research.txt", "R-Struc-Factory");
@@ -132,6 +144,25 @@ public class EditorTests
                 Assert.Equal(1, Env.Row(main.OpenedStats, "research.txt", "R-Wpn-MG1Mk1")["Prerequisites"]);
             }
             finally { form.Close(); other.Close(); }
+            Assert.Equal(handlersBefore, deleteHandlers());
+        }
+    }
+
+    /// <summary>
+    /// Without the stock stats, a lookup field whose table is not loaded gets a plain editor; when
+    /// building an editor throws, the wait panel still closes.
+    /// </summary>
+    [Fact]
+    public void Editor_WithoutStockStats_HasPlainLookups_AndAFailedOneClosesThePanel()
+    {
+        using (MainForm main = Env.NewMainForm())
+        {
+            main.OpenedStats = new Stats("filelist.csv", "stats_metadata.csv", main);
+            main.OpenedStats.Load(Path.Combine(Env.WzDir, "base.wz"), "names.txt", true);
+            main.OpenedStats.Load(Path.Combine(Env.WzDir, "base.wz"), "templates.txt", true);
+            main.OpenStatEditor_forCommonFile("templates.txt").Close();
+            Assert.ThrowsAny<Exception>(() => main.OpenStatEditor_forCommonFile("templates.txt", "Viper'MG"));
+            Assert.False(main.loading_panel_opened);
         }
     }
 
@@ -199,6 +230,31 @@ public class EditorTests
             stats.CodeFunctions_PerformForcedCalculations();
             Assert.Equal(850, Env.Row(stats, "research.txt", "R-Wpn-MG2Mk1")["Total research points"]);
             Assert.Equal(-1, Env.Row(stats, "weapons.txt", "Cannon1Mk1")["Total research points"]);
+
+            // A row added while the sums are calculated is left for the next run.
+            DataTable topics = stats.FileList["research.txt"].data;
+            Env.Field<Stats.CodeFunction>(stats, "CodeFunction_ResearchPoints").context = new ActFirstContext { First = () => topics.Rows.Add("R-New", 10, 0, 0) };
+            stats.CodeFunctions_PerformForcedCalculations();
+            Assert.Equal(DBNull.Value, Env.Row(stats, "research.txt", "R-New")["Total research points"]);
+
+            // Twelve levels of two topics, each needing both topics of the level below, and a side
+            // topic needed last: the shared branches are walked far more than 2000 times, and each
+            // topic, the side topic's own prerequisite too, counts once.
+            DataTable links = stats.FileList["prresearch.txt"].data;
+            topics.Rows.Add("L0-0", 1, 0, 0);
+            topics.Rows.Add("L0-1", 1, 0, 0);
+            for (int level = 1; level <= 12; level++)
+                for (int side = 0; side < 2; side++)
+                {
+                    topics.Rows.Add("L" + level + "-" + side, 1, 0, 2);
+                    links.Rows.Add("L" + level + "-" + side, "L" + (level - 1) + "-0");
+                    links.Rows.Add("L" + level + "-" + side, "L" + (level - 1) + "-1");
+                }
+            topics.Rows.Add("R-Side", 1, 0, 1);
+            topics.Rows.Add("R-Side-Base", 1, 0, 0);
+            links.Rows.Add("L12-0", "R-Side");
+            links.Rows.Add("R-Side", "R-Side-Base");
+            Assert.Equal(27, research.ComputeResearchPoints("L12-0"));
         }
     }
 }

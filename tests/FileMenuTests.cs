@@ -16,7 +16,13 @@ public class FileMenuTests
             System.Data.DataRow mg = Env.Row(form.OpenedStats, "weapons.txt", "MG1Mk1");
             mg["Damage"] = 99;
             mg["Name"] = "Better Machinegun";
-            form.SaveCurFile();
+            Assert.True(form.SaveCurFile());
+
+            // Saved as a name without .crab, the copy of the map gets the suffix and keeps its .lev.
+            string copy = Path.Combine(Path.GetDirectoryName(crab), "copy");
+            form.OpenedStats.Save(copy, crab);
+            using (ZipFile zip = ZipFile.Read(copy + ".crab"))
+                Assert.Contains(zip, e => e.FileName.EndsWith(".lev"));
         }
         using (MainForm form = Env.NewMainForm())
         {
@@ -121,6 +127,15 @@ public class FileMenuTests
             stats.Load(Env.Sample, "names.txt", true);
             stats.UpdateNames();
             Assert.Equal("Cobra", Env.Row(stats, "body.txt", "Body5REC")["Name"]);
+
+            // A plain table whose last line has no line break loads whole, and the loaded tables
+            // it is tried against first stay as they were.
+            string txt = Path.GetTempFileName();
+            File.WriteAllText(txt, "ViperMG,Body1SML,wheeled01,MG1Mk1\nCobraMG,Body5REC,wheeled01,MG1Mk1");
+            stats.Load(txt, "templates.txt", true);
+            Assert.Equal(2, stats.FileList["templates.txt"].data.Rows.Count);
+            Assert.Equal(2, stats.FileList["body.txt"].data.Rows.Count);
+            Assert.Equal("", stats.FileList["body.txt"].stored_first_line);
         }
     }
 }
