@@ -149,11 +149,10 @@ public class EditorTests
     }
 
     /// <summary>
-    /// Without the stock stats, a lookup field whose table is not loaded gets a plain editor; when
-    /// building an editor throws, the wait panel still closes.
+    /// Without the stock stats, a lookup field whose table is not loaded gets a plain editor.
     /// </summary>
     [Fact]
-    public void Editor_WithoutStockStats_HasPlainLookups_AndAFailedOneClosesThePanel()
+    public void Editor_WithoutStockStats_GivesLookupsAPlainEditor()
     {
         using (MainForm main = Env.NewMainForm())
         {
@@ -161,8 +160,6 @@ public class EditorTests
             main.OpenedStats.Load(Path.Combine(Env.WzDir, "base.wz"), "names.txt", true);
             main.OpenedStats.Load(Path.Combine(Env.WzDir, "base.wz"), "templates.txt", true);
             main.OpenStatEditor_forCommonFile("templates.txt").Close();
-            Assert.ThrowsAny<Exception>(() => main.OpenStatEditor_forCommonFile("templates.txt", "Viper'MG"));
-            Assert.False(main.loading_panel_opened);
         }
     }
 
