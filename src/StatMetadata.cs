@@ -83,8 +83,7 @@ namespace WZStats
                 string[] strings = line.Split(new []{','});
                 if (strings.Length != col_count)
                 {
-                    Exception e = new Exception("Error loading stat files metadata. Filename: " + filename + "\r\n" + "Error: invalid number of columns in csv file. Expected number: " + col_count.ToString());
-                    throw e;
+                    throw new Exception("Error loading stat files metadata. Filename: " + filename + "\r\n" + "Error: invalid number of columns in csv file. Expected number: " + col_count.ToString());
                 }
                 
                 DataRow r = data.NewRow();

@@ -64,9 +64,7 @@ namespace WZStats
                     string[] cells = value.Trim().Split(new char[] { '=' });
                     if (cells.Length != 2)
                     {
-                        Exception e =
-                        new Exception("Invalid format of value_list (cells.Lenght != 2). value_list=" + source);
-                        throw e;
+                        throw new Exception("Invalid format of value_list (cells.Lenght != 2). value_list=" + source);
                     }
                     cells[0] = cells[0].Trim();
                     cells[1] = cells[1].Trim();
@@ -100,9 +98,7 @@ namespace WZStats
                             this.linkTypes = cells[1].Split(new char[] { '|' });
                             break;
                         default:
-                            Exception e =
-                            new Exception("Invalid field name '" + cells[0] + "' in value_list. value_list=" + source);
-                            throw e;
+                            throw new Exception("Invalid field name '" + cells[0] + "' in value_list. value_list=" + source);
                     }
                 }
                 this.CountColumnName = Rcolumn_likcount;
@@ -272,9 +268,7 @@ namespace WZStats
                     string[] cells = value.Trim().Split(new char[] { '=' });
                     if (cells.Length != 2)
                     {
-                        Exception e =
-                        new Exception("StatsMetadata error: Invalid format of expression (cells.Lenght != 2). expression=" + expression);
-                        throw e;
+                        throw new Exception("StatsMetadata error: Invalid format of expression (cells.Lenght != 2). expression=" + expression);
                     }
                     cells[0] = cells[0].Trim();
                     cells[1] = cells[1].Trim();
@@ -291,9 +285,7 @@ namespace WZStats
                             this.lNameColumn = cells[1].Trim();
                             break;
                         default:
-                            Exception e =
-                            new Exception("StatsMetadata error: Invalid field name '" + cells[0] + "' in value_list. value_list=" + expression);
-                            throw e;
+                            throw new Exception("StatsMetadata error: Invalid field name '" + cells[0] + "' in value_list. value_list=" + expression);
                     }
                 }
             }
@@ -430,8 +422,7 @@ namespace WZStats
                 stats.ParseNamesFile(out names, level_file_contents);
                 if (!names.ContainsKey("level"))
                 {
-                    Exception e = new Exception("ExtractMapName: level key not found in file: " + level_filename);
-                    throw e;
+                    throw new Exception("ExtractMapName: level key not found in file: " + level_filename);
                 }
                 string mapname = names["level"];
                 // This strips a leading "Sk-" (any case) and a trailing "-T1".."-T7", so
@@ -887,15 +878,11 @@ namespace WZStats
                 string[] cells = FilesList_line.Split(new char[] { ',' });
                 if (cells.Length != 7)
                 {
-                    Exception e =
-                    new Exception("Loading list of files error: Invalid format of csv-file " + FilesListcsv_filename + " File should have 4 columns. Row number: " + int_csvrow.ToString());
-                    throw e;
+                    throw new Exception("Loading list of files error: Invalid format of csv-file " + FilesListcsv_filename + " File should have 4 columns. Row number: " + int_csvrow.ToString());
                 }
                 if (FileList.ContainsKey(cells[0]))
                 {
-                    Exception e =
-                    new Exception("Loading list of files error: Filename used more than 1 time " + FilesListcsv_filename + " Both columns in file should have unique values. Row number: " + int_csvrow.ToString());
-                    throw e;
+                    throw new Exception("Loading list of files error: Filename used more than 1 time " + FilesListcsv_filename + " Both columns in file should have unique values. Row number: " + int_csvrow.ToString());
                 }
                 StatFile statfile = new StatFile();
                 statfile.Loaded = false;
@@ -945,9 +932,7 @@ namespace WZStats
 
                 if (FileList.Values.Any(f => f.path == statfile.path))
                 {
-                    Exception e =
-                    new Exception("Loading list of files error: Path of file used more than 1 time " + FilesListcsv_filename + " Both columns in file should have unique values. Row number: " + int_csvrow.ToString());
-                    throw e;
+                    throw new Exception("Loading list of files error: Path of file used more than 1 time " + FilesListcsv_filename + " Both columns in file should have unique values. Row number: " + int_csvrow.ToString());
                 }
                 FileList.Add(cells[0], statfile);
                 int_csvrow++;
@@ -985,9 +970,7 @@ namespace WZStats
         {
             if (!ZipFile.IsZipFile(WZzip_filepath, true))
             {
-                System.Exception e =
-                    new System.Exception("Error loading data: Invalid zip-archive. Filename = " + WZzip_filepath);
-                throw e;
+                throw new System.Exception("Error loading data: Invalid zip-archive. Filename = " + WZzip_filepath);
             }
         }
 
@@ -1385,8 +1368,7 @@ namespace WZStats
                         "Error loading data (LoadStats): Invalid number of columns in csv-file. \r\nNumber of columns should be lesser or equal to number of columns in field description file (stats_metadata.csv)"
                       + "\r\nLine number = {1}, Expected columns count: {2},\r\nline={3}",
                         filename, row, fields.Length, rowcontent);
-                    System.Exception e = new System.Exception(message);
-                    throw e;
+                    throw new System.Exception(message);
                 }
 
                 // Filling the new row
@@ -1409,8 +1391,7 @@ namespace WZStats
 
                 if (!TryLoadRow(cells, current_row, fields, out err_message))
                 {
-                    System.Exception e = new System.Exception(err_message);
-                    throw e;
+                    throw new System.Exception(err_message);
                 }
                 // Only fields past the end of the row are checked for a computed type. A
                 // ResearchPoints field there registers the column as a destination, so the
@@ -1583,18 +1564,16 @@ namespace WZStats
                     {
                         if (!FileList.ContainsKey(current_namefilename))
                         {
-                            System.Exception e = new System.Exception(
+                            throw new System.Exception(
                                 "Error save stats: names file " +
                                 current_namefilename +
                                 " not found for stat file " +
                                 filename);
-                            throw e;
                         }
                         namefilerecord = FileList[current_namefilename];
                         if (!namefilerecord.IsNames)
                         {
-                            System.Exception e = new System.Exception("Error save stats: names file " + current_namefilename + " should have flag 'names' into file table ");
-                            throw e;
+                            throw new System.Exception("Error save stats: names file " + current_namefilename + " should have flag 'names' into file table ");
                         }
                         if (namefilerecord.names_data == null) { namefilerecord.names_data = new Dictionary<string, string>(); }
                         indxCode = statfile.data.Columns.IndexOf("Code");
@@ -1735,9 +1714,8 @@ namespace WZStats
         {
             if (!FileList.ContainsKey("stateditor_Changelog.txt"))
             {
-                System.Exception e = new System.Exception(
+                throw new System.Exception(
                     "File stateditor_Changelog.txt was not found in file table. You should add this file to filelist.csv");
-                throw e;
             }
             StatFile statfile = FileList["stateditor_Changelog.txt"];
             if (!statfile.Loaded)
