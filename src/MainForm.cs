@@ -120,7 +120,7 @@ namespace WZStats
                     stats.Load(filename, "");
                     OpenedStats = stats;
                     OpenedFile = filename;
-                    this.Text = FormCaptionEmpty()+ " " + Path.GetFileName(filename); ;
+                    this.Text = FormCaptionEmpty()+ " " + Path.GetFileName(filename);
                
                     memoLog.Text += "\r\nLoaded WZ-file " + Path.GetFileName(filename);
                     labelCurFile.Text = "Opened file: " + filename;
@@ -145,7 +145,6 @@ namespace WZStats
             string wz_dir_path = (string)wzpath;
             if (Directory.Exists(wz_dir_path))
             {
-                SendOrPostCallback closure=null;
                 Stats tmp_stats = new Stats("filelist.csv", "stats_metadata.csv", this);
                 string errtxt="";
                 this.memoLog.Invoke(new MethodInvoker(delegate { this.memoLog.Text += "\r\nTrying load original wz stats.."; }));
@@ -166,7 +165,7 @@ namespace WZStats
                             // OriginalWzStats. If the UI thread has already ended when Send runs,
                             // Send throws InvalidAsynchronousStateException. That exception is
                             // swallowed below, so the worker just ends.
-                            this.synch_context.Send(closure = s =>
+                            this.synch_context.Send(s =>
                             {
                                 OriginalWzStats = tmp_stats;
                                 this.memoLog.Text += "\r\nOriginal wz stats was loaded for purpose";
@@ -461,8 +460,7 @@ namespace WZStats
             {
                 //get value from lfield of selected row of linker right-grid
                 int focused_row = TargetGrid.FocusedRowHandle;
-                // Int32.MinValue is the grid's invalid row handle, meaning no row is focused.
-                if (focused_row != Int32.MinValue)
+                if (focused_row != GridControl.InvalidRowHandle)
                 {
                     DataRow frow = TargetGrid.GetDataRow(focused_row);
                     if (frow != null)
@@ -826,7 +824,7 @@ namespace WZStats
 
                                 
                                  GridControlControl.Dock = DockStyle.Top;
-                                 linked_tables_list.Add(GridControlControl); ;
+                                 linked_tables_list.Add(GridControlControl);
                                  GridControlControl.Width = editform.vGridControl1.Width - 15;
                                  GridControlControl.Height = 80;
                               
@@ -849,7 +847,7 @@ namespace WZStats
                                  // is set here from the focused main row. On the new-item row the
                                  // filter matches empty keys.
                                  int focused_row = editform.gridView1.FocusedRowHandle;
-                                 if (focused_row != Int32.MinValue)
+                                 if (focused_row != GridControl.InvalidRowHandle)
                                  {
                                      if (editform.gridView1.IsNewItemRow(focused_row))
                                      {
@@ -1297,7 +1295,7 @@ namespace WZStats
             GridView grid = sender as GridView;
             if (e.Clicks > 1)
             {
-                string filename = (((BaseView)grid).GridControl.DataSource as DataTable).Rows[rid][0].ToString();
+                string filename = (grid.GridControl.DataSource as DataTable).Rows[rid][0].ToString();
                 if (stats.FileList[filename].Loaded && MessageBox.Show("File " + filename + " already loaded in current wz-file. Overwrite? if Yes then select wz-file to load from ", "Confirm", MessageBoxButtons.YesNo) == DialogResult.No)
                 return;
                 if (openFileDialog1.ShowDialog() == DialogResult.OK)

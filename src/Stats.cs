@@ -205,11 +205,8 @@ namespace WZStats
             /// row then takes values from the first source row whose lkey equals its link_lkey,
             /// except for columns that appear in the destination's field metadata.
             /// </summary>
-            public void Join(Stats stats, string destination_filename, ref DataTable destination, ref DataTable source)
+            public void Join(Stats stats, string destination_filename, ref DataTable destination_table, ref DataTable source_table)
             {
-                DataTable destination_table = destination;
-                DataTable source_table = source;
-                List<string> linked_column_in_others_files = new List<string>();
                 foreach (DataColumn column in source_table.Columns)
                 {
                     if (!destination_table.Columns.Contains(column.ColumnName))
@@ -689,15 +686,15 @@ namespace WZStats
                             // Int and string columns are compared by value. Other types fall back
                             // to reference comparison, so a boxed value that is equal but distinct
                             // counts as a change.
-                            is_value_change = ((int)e.Row[e.Column] != (int)e.Row[e.Column, DataRowVersion.Original]) ? true : false;
+                            is_value_change = (int)e.Row[e.Column] != (int)e.Row[e.Column, DataRowVersion.Original];
                         }
                         else if (e.Column.DataType == typeof(string))
                         {
-                            is_value_change = ((string)e.Row[e.Column] != (string)e.Row[e.Column, DataRowVersion.Original]) ? true : false;
+                            is_value_change = (string)e.Row[e.Column] != (string)e.Row[e.Column, DataRowVersion.Original];
                         }
                         else
                         {
-                            is_value_change = ((object)e.Row[e.Column] != e.Row[e.Column, DataRowVersion.Original]) ? true : false;
+                            is_value_change = e.Row[e.Column] != e.Row[e.Column, DataRowVersion.Original];
                         }
                     }
                 }
@@ -1027,7 +1024,7 @@ namespace WZStats
                 {
                     if (!FileList[filename].IsNames)
                     {
-                        DataTable data = new DataTable(filename); ;
+                        DataTable data = new DataTable(filename);
                         if (LoadStats(filename, ref data, txt_content, statfile.HaveHeader))
                         {
                             statfile.data = data;
@@ -1374,9 +1371,7 @@ namespace WZStats
                 // Filling the new row
                 DataRow current_row = data.NewRow();
                 int indxExType = statfields.data.Columns.IndexOf("ExType");
-                int indxIsInteger = statfields.data.Columns.IndexOf("IsInteger");
                 int indxCodeFunctionType = statfields.data.Columns.IndexOf("CodeFunctionType");
-                ClassResearch research = new ClassResearch(this);
 
                 string err_message = "";
                 // A first data row that does not parse against the typed columns is kept verbatim
@@ -1407,7 +1402,7 @@ namespace WZStats
                                 switch ((StatMetadata.FuncType)fields[celli][indxCodeFunctionType])
                                 {
                                     case StatMetadata.FuncType.ResearchPoints:
-                                        this.CodeFunction_ResearchPoints.AddDestinationField(filename, (string)fields[celli]["Caption"]);
+                                        this.CodeFunction_ResearchPoints.AddDestinationField(filename, fieldname);
                                         break;
                                 }
                             }
@@ -1542,7 +1537,6 @@ namespace WZStats
             List<string> namesfiles_stateditor_clearing_disabled = new List<string>(10);
             int indxcaption = statfields.data.Columns.IndexOf("Caption");
             int indxExType = statfields.data.Columns.IndexOf("ExType");
-            int indxIsInteger = statfields.data.Columns.IndexOf("IsInteger");
             foreach (string filename in FileList.Keys)
             {
                 StatFile statfile = FileList[filename];
