@@ -43,9 +43,9 @@ namespace WZStats
             recursion_counter++;
 
             DataTable research_table = stats.FileList["research.txt"].data;
-            DataTable prrearch_table = stats.FileList["prresearch.txt"].data;
+            DataTable prresearch_table = stats.FileList["prresearch.txt"].data;
 
-            DataRow[] rows_pr = prrearch_table.Select(string.Format("ResearchCode = '{0}'", EscapeFilterValue(ResearchRow["Code"].ToString())));
+            DataRow[] rows_pr = prresearch_table.Select(string.Format("ResearchCode = '{0}'", EscapeFilterValue(ResearchRow["Code"].ToString())));
             if (rows_pr.Length == 0)
                 return null;
 
@@ -202,10 +202,10 @@ namespace WZStats
             ID++;
 
             DataTable research_table = stats.FileList["research.txt"].data;
-            DataTable prrearch_table = stats.FileList["prresearch.txt"].data;
+            DataTable prresearch_table = stats.FileList["prresearch.txt"].data;
 
             // Hard cast, unlike the other lookup; a non-string Code throws here.
-            DataRow[] rows_pr = prrearch_table.Select(string.Format("ResearchCode = '{0}'", EscapeFilterValue((string)ResearchRow["Code"])));
+            DataRow[] rows_pr = prresearch_table.Select(string.Format("ResearchCode = '{0}'", EscapeFilterValue((string)ResearchRow["Code"])));
             if (rows_pr.Length == 0)
                 return null;
 

@@ -18,11 +18,11 @@ namespace WZStats
             Application.SetCompatibleTextRenderingDefault(false);
             // The optional first command-line argument is passed to the main form; empty when none
             // is given.
-            string wzDir = "";
+            string filename = "";
             if (args != null && args.Length > 0)
-                wzDir = args[0];
+                filename = args[0];
 
-            Application.Run( new MainForm(wzDir) ); 
+            Application.Run( new MainForm(filename) ); 
         }
     }
 

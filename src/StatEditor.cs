@@ -65,9 +65,9 @@ namespace WZStats
             // prerequisite.
             DataColumn ColName = stats.FileList["prresearch.txt"].data.Columns[0];
             DataColumn ColWho = stats.FileList["prresearch.txt"].data.Columns[1];
-            DataColumn ColOetsWho = this.stats.FileList["research.txt"].data.Columns["Code"];
+            DataColumn ColResearchCode = this.stats.FileList["research.txt"].data.Columns["Code"];
             DataRelation rel = new DataRelation("ParentSonRel", ColWho, ColName);
-            DataRelation rel2 = new DataRelation("PreResRel", ColOetsWho, ColName);
+            DataRelation rel2 = new DataRelation("PreResRel", ColResearchCode, ColName);
                         return result;
         }
         /// <summary>

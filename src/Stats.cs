@@ -56,7 +56,7 @@ namespace WZStats
             /// linkTypes split their value on '|'. An unknown key or a part without exactly one '='
             /// throws.
             /// </summary>
-            public Linker(string source, string Rcolumn_likcount)
+            public Linker(string source, string count_column_name)
             {
                 string[] values = source.Split(new char[] { ';' });
                 foreach (string value in values)
@@ -101,7 +101,7 @@ namespace WZStats
                             throw new Exception("Invalid field name '" + cells[0] + "' in value_list. value_list=" + source);
                     }
                 }
-                this.CountColumnName = Rcolumn_likcount;
+                this.CountColumnName = count_column_name;
             }
 
             /// <summary>
@@ -296,7 +296,7 @@ namespace WZStats
             public string original_mapname;
             public string clear_filename;
             public string map_prefix;
-            string mychars = "0123456789ABCDEFGHIJKLMNOPQRSTUWXYZ";
+            string version_chars = "0123456789ABCDEFGHIJKLMNOPQRSTUWXYZ";
 
             public WZFileInfo(Stats openedstats)
             {
@@ -345,38 +345,38 @@ namespace WZStats
             }
 
             /// <summary>
-            /// This increments a two-character version suffix over the mychars alphabet. The second
-            /// character carries into the first, and the top value wraps to "01". Examples: "01"
+            /// This increments a two-character version suffix over the version_chars alphabet. The
+            /// second character carries into the first, and the top value wraps to "01". Examples: "01"
             /// -&gt; "02", "09" -&gt; "0A", "0Z" -&gt; "10", "ZZ" -&gt; "01". A second character
             /// outside the alphabet becomes "1" after the first, so "0_" -&gt; "01".
             /// </summary>
             public string GenUniqNum(string input)
             {
-                int input_maxlength = mychars.Length - 1;
-                int f1 = mychars.IndexOf(input[0]);
-                int f2 = mychars.IndexOf(input[1]);
+                int last_index = version_chars.Length - 1;
+                int f1 = version_chars.IndexOf(input[0]);
+                int f2 = version_chars.IndexOf(input[1]);
                 // Any input that is not exactly two characters, or whose first character is not in
-                // mychars, restarts numbering at "01".
-                if (f1 > input_maxlength || f1 < 0 || input.Length != 2 || f2 > input_maxlength) { return "01"; }// incorrect map name handler
+                // version_chars, restarts numbering at "01".
+                if (f1 > last_index || f1 < 0 || input.Length != 2 || f2 > last_index) { return "01"; }// incorrect map name handler
 
                 if (f2 < 0)// 2 last chars not found - add "1"
                 {
                     return input[0].ToString() + "1";
                 }
-                else if (f2 == input_maxlength)//  Z
+                else if (f2 == last_index)//  Z
                 {
-                    if (f1 == input_maxlength)
+                    if (f1 == last_index)
                     {
                         return "01";
                     }
                     else
                     {
-                        return mychars[f1 + 1].ToString() + "0";
+                        return version_chars[f1 + 1].ToString() + "0";
                     }
                 }
                 else//  0-8Y
                 {
-                    return input[0].ToString() + mychars[f2 + 1];
+                    return input[0].ToString() + version_chars[f2 + 1];
                 }
             }
 
@@ -542,7 +542,7 @@ namespace WZStats
                 }
             }
 
-            public void AddDependetnFile(string filename)
+            public void AddDependentFile(string filename)
             {
                 if (!this.DependentFiles.ContainsKey(filename))
                 {
@@ -566,7 +566,7 @@ namespace WZStats
                 // Results are computed off the UI thread into per-row caches keyed by the
                 // destination column's index in ResultingFields. Every destination column of a row
                 // gets the same single calculated value.
-                Dictionary<string, Dictionary<DataRow, Dictionary<int, object>>> ThUpdateList = new Dictionary<string, Dictionary<DataRow, Dictionary<int, object>>>();
+                Dictionary<string, Dictionary<DataRow, Dictionary<int, object>>> ResultsByFile = new Dictionary<string, Dictionary<DataRow, Dictionary<int, object>>>();
                 // put results into array then apply results
                 List<string> BuildList;
                 DataTable UTable;
@@ -574,7 +574,7 @@ namespace WZStats
                 foreach (string ufilename in ResultingFields.Keys)
                 {
                     BuildList = ResultingFields[ufilename];
-                    if (stats.FileList[ufilename].Loaded && !ThUpdateList.ContainsKey(ufilename))
+                    if (stats.FileList[ufilename].Loaded && !ResultsByFile.ContainsKey(ufilename))
                     {
                         UTable = stats.FileList[ufilename].data;
                         // The cache is keyed by the rows present at calculation time. The apply
@@ -585,12 +585,12 @@ namespace WZStats
                         {
                             CacheArray[UTable.Rows[irecord]] = new Dictionary<int, object>();
                             calculated_result = CalculateFuncRef(UTable.Rows[irecord]);
-                            for (int icountrez = 0; icountrez < BuildList.Count; icountrez++)
+                            for (int ifield = 0; ifield < BuildList.Count; ifield++)
                             {
-                                CacheArray[UTable.Rows[irecord]].Add(icountrez, calculated_result);
+                                CacheArray[UTable.Rows[irecord]].Add(ifield, calculated_result);
                             }
                         }
-                        ThUpdateList.Add(ufilename, CacheArray);
+                        ResultsByFile.Add(ufilename, CacheArray);
                     }
                 }
                 // apply cached results in the UI (main) thread
@@ -609,7 +609,7 @@ namespace WZStats
                         foreach (string ufilename2 in ResultingFields.Keys)
                         {
                             ResultCachedList = ResultingFields[ufilename2];
-                            if (stats.FileList[ufilename2].Loaded && ThUpdateList.ContainsKey(ufilename2))
+                            if (stats.FileList[ufilename2].Loaded && ResultsByFile.ContainsKey(ufilename2))
                             {
                                 // Before writing results, the handlers on a file that is also a
                                 // dependency are detached. Otherwise each write would raise
@@ -621,20 +621,20 @@ namespace WZStats
                                 for (int irecord = 0; irecord < UTable2.Rows.Count; irecord++)
                                 {
                                     DataRow cached_row = UTable2.Rows[irecord];
-                                    if (!ThUpdateList[ufilename2].ContainsKey(cached_row)) { continue; }
-                                    for (int icountrez = 0; icountrez < ResultCachedList.Count; icountrez++)
+                                    if (!ResultsByFile[ufilename2].ContainsKey(cached_row)) { continue; }
+                                    for (int ifield = 0; ifield < ResultCachedList.Count; ifield++)
                                     {
                                         // A null result is stored as -1, because the destination
                                         // column may be typed Int32 and cannot hold null.
                                         // GetResearchPoints returns null for zero or negative
                                         // points, so those show as -1.
-                                        if (ThUpdateList[ufilename2][cached_row][icountrez] == null)
+                                        if (ResultsByFile[ufilename2][cached_row][ifield] == null)
                                         {
-                                            UTable2.Rows[irecord][ResultCachedList[icountrez]] = -1;
+                                            UTable2.Rows[irecord][ResultCachedList[ifield]] = -1;
                                         }
                                         else
                                         {
-                                            UTable2.Rows[irecord][ResultCachedList[icountrez]] = ThUpdateList[ufilename2][cached_row][icountrez];
+                                            UTable2.Rows[irecord][ResultCachedList[ifield]] = ResultsByFile[ufilename2][cached_row][ifield];
                                         }
                                     }
                                 }
@@ -917,13 +917,13 @@ namespace WZStats
                 statfile.KeyColumns = new int[key_columns_str.Length];
                 for (int i = 0; i < key_columns_str.Length; i++)
                 {
-                    int KY_indx;
+                    int key_index;
                     // Key column indexes that fail to parse become 0.
-                    if (!Int32.TryParse(key_columns_str[i], out KY_indx))
+                    if (!Int32.TryParse(key_columns_str[i], out key_index))
                     {
-                        KY_indx = 0;
+                        key_index = 0;
                     }
-                    statfile.KeyColumns[i] = KY_indx;
+                    statfile.KeyColumns[i] = key_index;
                 }
 
 
@@ -1534,7 +1534,7 @@ namespace WZStats
             }
 
             // Filling of stat files to write in 1 string
-            List<string> namesfiles_stateditor_clearing_disabled = new List<string>(10);
+            List<string> names_files_to_write = new List<string>(10);
             int indxcaption = statfields.data.Columns.IndexOf("Caption");
             int indxExType = statfields.data.Columns.IndexOf("ExType");
             foreach (string filename in FileList.Keys)
@@ -1553,8 +1553,8 @@ namespace WZStats
                     // Stats that carry Code and Name columns push edited names back into their
                     // names file. The names file must exist in the file table and be flagged as
                     // names, or saving throws.
-                    bool not_strict_file = statfile.data.Columns.Contains("Code") && statfile.data.Columns.Contains("Name") && statfile.NamesFile != "";
-                    if (not_strict_file)
+                    bool writes_names = statfile.data.Columns.Contains("Code") && statfile.data.Columns.Contains("Name") && statfile.NamesFile != "";
+                    if (writes_names)
                     {
                         if (!FileList.ContainsKey(current_namefilename))
                         {
@@ -1609,17 +1609,17 @@ namespace WZStats
                         }
                         sb.AppendLine(String.Join(",", csvrow));
 
-                        if (not_strict_file)
+                        if (writes_names)
                         {
                             string current_key = row[indxCode].ToString();
                             string current_namevalue = row[indxNameValue].ToString();
-                            bool newrecord_appended = false;
+                            bool name_changed = false;
                             if (namefilerecord.names_data.ContainsKey(current_key))
                             {
                                 if (namefilerecord.names_data[current_key] != current_namevalue)
                                 {
                                     namefilerecord.names_data[current_key] = current_namevalue;
-                                    newrecord_appended = true;
+                                    name_changed = true;
                                 }
                             }
                             else
@@ -1639,16 +1639,16 @@ namespace WZStats
                                 if (!check_doubling)
                                 {
                                     namefilerecord.names_data.Add(current_key, current_namevalue);
-                                    newrecord_appended = true;
+                                    name_changed = true;
                                 }
 
                             }
                             // A names file is rewritten only when an entry actually changed or was
                             // added, or when it is flagged NeedSaveInAnyCase. Otherwise the
                             // archive copy is left untouched.
-                            if (newrecord_appended && !namesfiles_stateditor_clearing_disabled.Contains(current_namefilename))
+                            if (name_changed && !names_files_to_write.Contains(current_namefilename))
                             {
-                                namesfiles_stateditor_clearing_disabled.Add(current_namefilename);
+                                names_files_to_write.Add(current_namefilename);
                             }
                             if (!namefilerecord.Loaded)
                             {
@@ -1661,14 +1661,14 @@ namespace WZStats
                 }
                 if (statfile.IsNames && statfile.NeedSaveInAnyCase)
                 {
-                    if (!namesfiles_stateditor_clearing_disabled.Contains(filename))
+                    if (!names_files_to_write.Contains(filename))
                     {
-                        namesfiles_stateditor_clearing_disabled.Add(filename);
+                        names_files_to_write.Add(filename);
                     }
                 }
             }
 
-            foreach (string filename in namesfiles_stateditor_clearing_disabled)
+            foreach (string filename in names_files_to_write)
             {
                 if (FileList[filename].Loaded)
                 {
