@@ -319,7 +319,7 @@ namespace WZStats
         /// When the position is outside the table, as with -1 on an empty table, the filter matches
         /// only rows with an empty key.
         /// </summary>
-        private void LinkerEngine_RGrid_FocusedRecordChanged(object sender, EventArgs e, DataView dw, Stats.Linker vstr)
+        private void LinkerEngine_RGrid_FocusedRecordChanged(object sender, EventArgs e, DataView dw, Stats.Linker linker)
         {
             DevExpress.XtraEditors.DataNavigator nav = sender as DevExpress.XtraEditors.DataNavigator;
             DataTable tbl = nav.DataSource as DataTable;
@@ -333,11 +333,11 @@ namespace WZStats
             if (index >= 0 && index < tbl.Rows.Count)
             {
                 DataRow cur_row = tbl.Rows[index];
-                filtervalue = cur_row[vstr.rkey].ToString();
-                dw.RowFilter = vstr.link_rkey +" = '" +filtervalue+"'";
+                filtervalue = cur_row[linker.rkey].ToString();
+                dw.RowFilter = linker.link_rkey +" = '" +filtervalue+"'";
             }
             else
-                dw.RowFilter = vstr.link_rkey + " = ''";
+                dw.RowFilter = linker.link_rkey + " = ''";
         }
 
         /// <summary>
@@ -361,8 +361,8 @@ namespace WZStats
         private void LinkSelect_RowClick(object sender, RowClickEventArgs e, DevExpress.XtraEditors.ButtonEdit bedit, Stats.Linker linker, ListSelect ls, GridView TargetGrid, GridView MainRGrid, EditorForm form,int selected_lfile)
         {
             GridView grid = sender as GridView;
-            int lid = form.dataNavigator1.Position;
-            int id = ls.dataNavigator1.Position;
+            int main_pos = form.dataNavigator1.Position;
+            int picked_pos = ls.dataNavigator1.Position;
 
             
             if (e.Clicks > 1)
@@ -374,31 +374,31 @@ namespace WZStats
                 DataTable rtbl = MainRGrid.GridControl.DataSource as DataTable;
                 
                 
-                int newrowid = TargetGrid.GetDataSourceRowIndex(TargetGrid.FocusedRowHandle);
+                int focused_index = TargetGrid.GetDataSourceRowIndex(TargetGrid.FocusedRowHandle);
                 if (TargetGrid.IsNewItemRow(TargetGrid.FocusedRowHandle))
                 {
                     
                     DataRow nrow = dv.Table.NewRow();
-                    nrow[linker.link_lkey] = ltbl.Rows[id][linker.lkey].ToString();
+                    nrow[linker.link_lkey] = ltbl.Rows[picked_pos][linker.lkey].ToString();
                    
-                    nrow[linker.link_rkey] = rtbl.Rows[lid][linker.rkey];
+                    nrow[linker.link_rkey] = rtbl.Rows[main_pos][linker.rkey];
                     if(linker.linkTypeFieldName!="")
                         nrow[linker.linkTypeFieldName] = linker.linkTypes[selected_lfile];
                     foreach (string fname in linker.linkcolumns)
-                        if(ltbl.Columns.Contains(fname)) nrow[fname]=ltbl.Rows[id][fname].ToString();
+                        if(ltbl.Columns.Contains(fname)) nrow[fname]=ltbl.Rows[picked_pos][fname].ToString();
                     dv.Table.Rows.Add(nrow);
                 } else
                 {
-                    dv[newrowid][linker.link_lkey] = ltbl.Rows[id][linker.lkey].ToString();
+                    dv[focused_index][linker.link_lkey] = ltbl.Rows[picked_pos][linker.lkey].ToString();
                     if (linker.linkTypeFieldName != "")
-                        dv[newrowid][linker.linkTypeFieldName] = linker.linkTypes[selected_lfile];
+                        dv[focused_index][linker.linkTypeFieldName] = linker.linkTypes[selected_lfile];
                     foreach (string fname in linker.linkcolumns)
-                        if (ltbl.Columns.Contains(fname)) dv[newrowid][fname] = ltbl.Rows[id][fname].ToString();
+                        if (ltbl.Columns.Contains(fname)) dv[focused_index][fname] = ltbl.Rows[picked_pos][fname].ToString();
                 }
                 // dv is the view filtered to the current main row, so its count after the change
                 // is that row's number of links. The count column is set from it rather than
                 // incremented.
-                rtbl.Rows[lid][linker.CountColumnName] = dv.Count;
+                rtbl.Rows[main_pos][linker.CountColumnName] = dv.Count;
                
 
             
@@ -495,16 +495,16 @@ namespace WZStats
             }
             else
             {
-                //all other button images from cboxedit open selector for left-table-file feom linker.lfiles
+                //all other button images from button_edit open selector for left-table-file feom linker.lfiles
                 if (form.read_only) return;
                 // With a single left file the file picker is skipped. A RowClickEventArgs with a
                 // click count of 2 is built so the Clicks > 1 test in LinkEngine_SelectedLeftFile
                 // passes. With no left files nothing happens.
                 if (linker.lfiles.Length == 1)
                 {
-                    DevExpress.Utils.DXMouseEventArgs sg = new   DevExpress.Utils.DXMouseEventArgs(System.Windows.Forms.MouseButtons.Left, 2, 1, 1, 0);
-                    DevExpress.XtraGrid.Views.Grid.RowClickEventArgs ee = new RowClickEventArgs(sg,0);
-                   LinkEngine_SelectedLeftFile(sender, ee, sender as DevExpress.XtraEditors.ButtonEdit, linker, null, TargetGrid, MainRGrid, form);
+                    DevExpress.Utils.DXMouseEventArgs mouse_args = new   DevExpress.Utils.DXMouseEventArgs(System.Windows.Forms.MouseButtons.Left, 2, 1, 1, 0);
+                    DevExpress.XtraGrid.Views.Grid.RowClickEventArgs double_click = new RowClickEventArgs(mouse_args,0);
+                   LinkEngine_SelectedLeftFile(sender, double_click, sender as DevExpress.XtraEditors.ButtonEdit, linker, null, TargetGrid, MainRGrid, form);
                    return;
                 }
                 if (linker.lfiles.Length > 1)
@@ -580,7 +580,7 @@ namespace WZStats
             DataRow[] rows = stats.statfields.data.Select("filename = '" + statfile + "'","CategoryVisibleIndex ASC");
             foreach (DataRow row in rows)
             {
-                bool parce_list = false;
+                bool list_editor_set = false;
 
                 if (catname != row["CategoryName"].ToString())
                 {
@@ -603,7 +603,7 @@ namespace WZStats
                 
                 if ((StatMetadata.ExType)row["ExType"] == StatMetadata.ExType.List)
                 {
-                    // A blank Expression leaves parce_list false, so the field falls back to a
+                    // A blank Expression leaves list_editor_set false, so the field falls back to a
                     // spin or text editor. Items are split on '|': "a|b|c" gives three choices.
                     if (row["Expression"].ToString().Trim()!="")
                     {
@@ -612,7 +612,7 @@ namespace WZStats
                         chb.ReadOnly = _readonly;
                         subrow.Properties.RowEdit = chb;
                         chb.Items.AddRange(row["Expression"].ToString().Trim().Split(new char[] { '|' }));
-                        parce_list = true;
+                        list_editor_set = true;
                     }
                 }
                 else
@@ -655,7 +655,7 @@ namespace WZStats
                                 ge.ButtonClick +=(sender, e) => Lister_OpenListItem(sender, e,lister,editform);
                                 btn.Tag="eye";
                                 ge.ReadOnly = _readonly;
-                                parce_list = true;
+                                list_editor_set = true;
                                 subrow.Properties.RowEdit = ge;
                             }
 
@@ -664,7 +664,7 @@ namespace WZStats
                     }
 
                 
-                if (!parce_list)
+                if (!list_editor_set)
                 {
                     // IsInteger must hold a bool; true picks a spin editor over a text editor.
                     if ((bool)row["IsInteger"])
@@ -732,20 +732,20 @@ namespace WZStats
                                     else
                                         need_replace_key = true;
                                 if (!need_replace_key) need_replace_key = !rtbl.Columns.Contains("Name");
-                                 LinkGrid GridControlControl = new LinkGrid(editform.read_only);
-                                 GridControl gc = GridControlControl.gridControl1;
+                                 LinkGrid link_grid = new LinkGrid(editform.read_only);
+                                 GridControl gc = link_grid.gridControl1;
 
                                  DataView dw = new DataView(rtbl);
                                  //Add event handler for remove left-joined rows for deleted rows if not lonly last columns loaded but load too
                                  DataRowChangeEventHandler delete_handler = (sender, e) => LinkEngine_DeleteLinkRow(sender, e, editform, filename, field["Caption"].ToString(), dw);
                                  rtbl.RowDeleted += delete_handler;
                                  editform.FormClosed += (sender, e) => rtbl.RowDeleted -= delete_handler;
-                                 DevExpress.XtraGrid.Views.Grid.GridView vgridview = GridControlControl.gridView1;
+                                 DevExpress.XtraGrid.Views.Grid.GridView vgridview = link_grid.gridView1;
 
                                  gc.DataSource = dw;
                                  vgridview.PopulateColumns();
 
-                                 GridControlControl.simpleButton1.Click += (sender, e) => DeleteRow_Click(sender, e, vgridview);
+                                 link_grid.simpleButton1.Click += (sender, e) => DeleteRow_Click(sender, e, vgridview);
 
                                  //custom functions for right joined grid
 
@@ -753,12 +753,12 @@ namespace WZStats
                                  if (editform.read_only)
                                      vgridview.OptionsBehavior.AllowAddRows = DevExpress.Utils.DefaultBoolean.False;
 
-                                 // jumper and jump_pos find the shown column with the lowest
-                                 // position, and that column is widened to 140. jump_pos starts at
-                                 // 1110, above any real position. If no column is shown, jumper
-                                 // stays 0.
-                                 int jumper = 0;
-                                 int jump_pos = 1110;
+                                 // first_column and first_position find the shown column with the
+                                 // lowest position, and that column is widened to 140.
+                                 // first_position starts at 1110, above any real position. If no
+                                 // column is shown, first_column stays 0.
+                                 int first_column = 0;
+                                 int first_position = 1110;
                                  for (int x = 0; x < vgridview.Columns.Count; x++)
                                  {
                                      bool show = false;
@@ -784,24 +784,24 @@ namespace WZStats
                                      {
 
 
-                                         DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit cboxedit = new DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit();
-                                         cboxedit.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
-                                         cboxedit.ReadOnly = editform.read_only;
-                                         DevExpress.XtraEditors.Controls.EditorButton large_editor = new DevExpress.XtraEditors.Controls.EditorButton();
-                                         large_editor.Image = global::WZStats.Properties.Resources.eye;
-                                         large_editor.Tag = "eye";
-                                         large_editor.Kind = DevExpress.XtraEditors.Controls.ButtonPredefines.Glyph;
-                                         cboxedit.Buttons.Add(large_editor);
-                                         cboxedit.ButtonClick += (sender, e) => SelectValueInList_ButtonClick(sender, e, linker, vgridview, editform.gridView1, editform, true);
+                                         DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit button_edit = new DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit();
+                                         button_edit.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
+                                         button_edit.ReadOnly = editform.read_only;
+                                         DevExpress.XtraEditors.Controls.EditorButton eye_button = new DevExpress.XtraEditors.Controls.EditorButton();
+                                         eye_button.Image = global::WZStats.Properties.Resources.eye;
+                                         eye_button.Tag = "eye";
+                                         eye_button.Kind = DevExpress.XtraEditors.Controls.ButtonPredefines.Glyph;
+                                         button_edit.Buttons.Add(eye_button);
+                                         button_edit.ButtonClick += (sender, e) => SelectValueInList_ButtonClick(sender, e, linker, vgridview, editform.gridView1, editform, true);
 
 
 
-                                         vgridview.Columns[x].ColumnEdit = cboxedit;
+                                         vgridview.Columns[x].ColumnEdit = button_edit;
                                          vgridview.Columns[x].VisibleIndex = c_index;
-                                         if (c_index < jump_pos)
+                                         if (c_index < first_position)
                                          {
-                                             jumper = x;
-                                             jump_pos = c_index;
+                                             first_column = x;
+                                             first_position = c_index;
                                          }
 
 
@@ -815,18 +815,18 @@ namespace WZStats
                                      }
 
                                  }
-                                 if (vgridview.Columns[jumper] != null)
-                                     vgridview.Columns[jumper].Width=140;
+                                 if (vgridview.Columns[first_column] != null)
+                                     vgridview.Columns[first_column].Width=140;
                          
 
                                
                                 
 
                                 
-                                 GridControlControl.Dock = DockStyle.Top;
-                                 linked_tables_list.Add(GridControlControl);
-                                 GridControlControl.Width = editform.vGridControl1.Width - 15;
-                                 GridControlControl.Height = 80;
+                                 link_grid.Dock = DockStyle.Top;
+                                 linked_tables_list.Add(link_grid);
+                                 link_grid.Width = editform.vGridControl1.Width - 15;
+                                 link_grid.Height = 80;
                               
                                  // Each sub-grid is 80 pixels high. The form grows by that amount
                                  // while it is under 800 pixels tall. Beyond that, the splitter
@@ -838,10 +838,10 @@ namespace WZStats
                                 
                                  editform.StartPosition = FormStartPosition.CenterScreen;
                                  if (editform.Height < 800)
-                                     editform.Height += GridControlControl.Height;
+                                     editform.Height += link_grid.Height;
                                  else
                                      if (editform.splitContainerControl3.SplitterPosition > 200)
-                                         editform.splitContainerControl3.SplitterPosition -= GridControlControl.Height;
+                                         editform.splitContainerControl3.SplitterPosition -= link_grid.Height;
                         
                                  // PositionChanged only fires on later moves, so the first filter
                                  // is set here from the focused main row. On the new-item row the
@@ -873,16 +873,16 @@ namespace WZStats
                 }
 
             }
-            TableLayoutPanel li=new TableLayoutPanel();
+            TableLayoutPanel linked_tables_panel=new TableLayoutPanel();
           
-            li.Dock = DockStyle.Fill;
-            li.ColumnCount = 1;
-            li.GrowStyle = TableLayoutPanelGrowStyle.AddRows;
+            linked_tables_panel.Dock = DockStyle.Fill;
+            linked_tables_panel.ColumnCount = 1;
+            linked_tables_panel.GrowStyle = TableLayoutPanelGrowStyle.AddRows;
 
-            editform.ContainerForValueList.Controls.Add(li);
+            editform.ContainerForValueList.Controls.Add(linked_tables_panel);
             for (int x = 0; x < linked_tables_list.Count; x++)
             {
-                li.Controls.Add(linked_tables_list[x]);
+                linked_tables_panel.Controls.Add(linked_tables_list[x]);
             }
 
            
@@ -1438,10 +1438,10 @@ namespace WZStats
                 {
                     if (stats.FileList[tfilename].IsNames)
                     {
-                        bool showmsg = true;
+                        bool load = true;
                         if (stats.FileList.ContainsKey(tfilename) && stats.FileList[tfilename].Loaded)
-                            showmsg = MessageBox.Show("File " + tfilename + " was loaded in current project already. Overwrite?", "Confirmation", System.Windows.Forms.MessageBoxButtons.YesNo) == DialogResult.Yes;
-                        if (showmsg) names_filenames.Add(tfilename);
+                            load = MessageBox.Show("File " + tfilename + " was loaded in current project already. Overwrite?", "Confirmation", System.Windows.Forms.MessageBoxButtons.YesNo) == DialogResult.Yes;
+                        if (load) names_filenames.Add(tfilename);
                     }
                 }
                 foreach (string tfilename in names_filenames)
