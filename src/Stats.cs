@@ -974,7 +974,7 @@ namespace WZStats
         /// <summary>
         /// The mod's tables are loaded over the current ones without touching map info, and every
         /// table is marked for saving. They are written into the current archive, and then every
-        /// other mod entry is copied across as text. Entries that are stat tables, map folders or
+        /// other mod entry is copied across byte for byte. Entries that are stat tables, map folders or
         /// .lev files are skipped.
         /// </summary>
         public void LoadMod(string mod_filename, string current_file)
@@ -997,10 +997,9 @@ namespace WZStats
                         && !Regex.IsMatch(entry.FileName, @"^multiplay.maps.+$")
                         && !Regex.IsMatch(entry.FileName, @".+\.lev$"))
                     {
-                        Ionic.Crc.CrcCalculatorStream str = entry.OpenReader();
-                        StreamReader rdr = new StreamReader(str);
-                        string source = rdr.ReadToEnd();
-                        wzfile.UpdateEntry(entry.FileName, source);
+                        MemoryStream source = new MemoryStream();
+                        entry.Extract(source);
+                        wzfile.UpdateEntry(entry.FileName, source.ToArray());
                     }
                 }
             }

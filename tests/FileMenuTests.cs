@@ -80,10 +80,23 @@ public class FileMenuTests
     public void LoadMod_WritesTheModTablesIntoTheOpenProject()
     {
         string crab = Env.Copy(Env.Sample, "4c-Rush.crab");
+        string mod = Env.Copy(Path.Combine(Env.WzDir, "mp.wz"), "mod.wz");
+        byte[] page = Enumerable.Range(0, 1024).Select(i => (byte)i).ToArray();
+        using (ZipFile zip = ZipFile.Read(mod))
+        {
+            zip.AddEntry("texpages/page-99.png", page);
+            zip.Save();
+        }
         using (MainForm form = Env.NewMainForm())
         {
             form.OpenFile(crab);
-            form.OpenedStats.LoadMod(Path.Combine(Env.WzDir, "mp.wz"), crab);
+            form.OpenedStats.LoadMod(mod, crab);
+        }
+        using (ZipFile zip = ZipFile.Read(crab))
+        {
+            MemoryStream copied = new MemoryStream();
+            zip["texpages/page-99.png"].Extract(copied);
+            Assert.Equal(page, copied.ToArray());
         }
         using (MainForm form = Env.NewMainForm())
         {
