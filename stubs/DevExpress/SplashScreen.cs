@@ -24,9 +24,15 @@ namespace DevExpress.XtraSplashScreen
         public static void ShowForm(Type formType)
         {
             if (waitForm != null) return;
+            // Show gives the new form the keyboard focus; the wait form is only a notice, so the
+            // focus goes straight back to the control that had it.
+            Control focused = Form.ActiveForm;
+            while (focused is ContainerControl && ((ContainerControl)focused).ActiveControl != null)
+                focused = ((ContainerControl)focused).ActiveControl;
             waitForm = (Form)Activator.CreateInstance(formType);
             waitForm.StartPosition = FormStartPosition.CenterScreen;
             waitForm.Show();
+            focused?.Focus();
             waitForm.Refresh();
         }
 

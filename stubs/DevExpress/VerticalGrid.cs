@@ -113,7 +113,10 @@ namespace DevExpress.XtraVerticalGrid
             {
                 if (e.RowIndex < 0 || e.ColumnIndex != 1 || LayoutStyle == LayoutViewStyle.MultiRecordView) return;
                 EditorButton button = EditorButtonPainter.HitTest(grid.Columns[1].Width, e.X, ButtonsOf(Rows[e.RowIndex]));
-                if (button != null) PressButton(e.RowIndex, button);
+                if (button == null) return;
+                // A click on the current cell has opened its text box; closed first, it can't write the old value back.
+                grid.EndEdit();
+                PressButton(e.RowIndex, button);
             };
             grid.DataError += (s, e) => e.ThrowException = false;
         }
